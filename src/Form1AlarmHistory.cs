@@ -1,0 +1,7 @@
+namespace CallaRen
+{
+    public class Form1AlarmHistory
+    {
+        public static ChannelParam[] channelParamAlarm;
+    }
+}
