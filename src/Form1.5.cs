@@ -26,7 +26,7 @@ namespace CallaRen
         public static string P_channelCount = "";
         public static string P_type = "";
         public static DateTime fisrtDT = DateTime.Now;
-        public static string pathApp = AppDomain.CurrentDomain.BaseDirectory;
+        public static string pathApp = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\') + System.IO.Path.DirectorySeparatorChar;
 
         public const int DEV_TYPE_LENGTH = 10;
         const int TYPE_SENSOR_MAX = 64;
@@ -252,9 +252,15 @@ namespace CallaRen
         // Mono never raises SerialPort.DataReceived, so the open port is polled instead.
         private void timerPoll_Tick(object sender, EventArgs e)
         {
-            while (serialPort.IsOpen && serialPort.BytesToRead > 0)
+            try
             {
-                serialPort_DataReceived(serialPort, null);
+                while (serialPort.IsOpen && serialPort.BytesToRead > 0)
+                {
+                    serialPort_DataReceived(serialPort, null);
+                }
+            }
+            catch (System.IO.IOException)
+            {
             }
         }
 
@@ -479,7 +485,6 @@ namespace CallaRen
             {
                 addTab(tabAlarmHistory, dgvEx, channelParam[i], i);
             }
-            dgv = dgvEx;
             buffer.Clear();
             devRecord.clear();
             channelRead = 0;

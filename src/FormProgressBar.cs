@@ -25,11 +25,12 @@ namespace CallaRen
             labelInfo.Text = "0%";
             labelInfo.TextAlign = ContentAlignment.MiddleLeft;
             labelInfo.SetBounds(320, 15, 50, 23);
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MaximizeBox = false;
+            MinimizeBox = false;
             ClientSize = new Size(374, 53);
             Controls.Add(progressBar);
             Controls.Add(labelInfo);
-            ControlBox = false;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterScreen;
             ShowInTaskbar = false;
             TopMost = true;
@@ -42,6 +43,10 @@ namespace CallaRen
 
         public void UpdateInfo(int percent)
         {
+            if (IsDisposed)
+            {
+                return;
+            }
             if (InvokeRequired)
             {
                 BeginInvoke(new Action<int>(UpdateInfo), percent);

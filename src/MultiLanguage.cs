@@ -21,7 +21,7 @@ namespace CallaRen
             errinfo = "";
             try
             {
-                string path = AppDomain.CurrentDomain.BaseDirectory + "Languages/" + DefaultLanguage + ".ini";
+                string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Languages", DefaultLanguage + ".ini");
                 Dictionary<string, string> texts = ReadSection(path, form.Name);
                 string s;
                 if (texts.TryGetValue("$this", out s))

@@ -87,9 +87,9 @@ namespace CallaRen.Tools
 
             AcceptButton = buttonAdd;
             CancelButton = buttonCancel;
+            FormBorderStyle = FormBorderStyle.FixedDialog;
             ClientSize = new Size(264, 148);
             Controls.AddRange(new Control[] { labelNum, numericUpDownNum, labelChNum, comboBoxChNum, labelDes, textBoxDes, buttonAdd, buttonDel, buttonCancel });
-            FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = false;
             MinimizeBox = false;
             ShowInTaskbar = false;

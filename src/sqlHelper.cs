@@ -13,7 +13,7 @@ namespace Ralritec.DbHelper
     {
         private readonly string connStr;
 
-        public sqlHelper() : this(AppDomain.CurrentDomain.BaseDirectory + "history.db")
+        public sqlHelper() : this(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "history.db"))
         {
         }
 

@@ -12,7 +12,6 @@ namespace CallaRenDevice
     class Rec
     {
         public float Value;
-        public byte State;
         public DateTime Time;
     }
 
@@ -37,7 +36,7 @@ namespace CallaRenDevice
         static readonly List<byte> buf = new List<byte>();
         static string fwName, fwVersion;
         static long fwSize;
-        static readonly SortedDictionary<int, byte[]> fwBlocks = new SortedDictionary<int, byte[]>();
+        static readonly Dictionary<int, byte[]> fwBlocks = new Dictionary<int, byte[]>();
 
         static int Main(string[] args)
         {
@@ -57,7 +56,7 @@ namespace CallaRenDevice
                     case "logitems": logItems = Math.Max(1, Math.Min(8160, int.Parse(v))); break;
                     case "log": logFile = new StreamWriter(v, true) { AutoFlush = true }; break;
                     default:
-                        Console.Error.WriteLine("usage: Device.exe [port=PATH] [model=NAME] [channels=N] [hosts=N,N..] [records=N] [logitems=N] [log=FILE]");
+                        Console.Error.WriteLine("options: port= model= channels= hosts=N,N.. records= logitems= log=");
                         return 2;
                 }
             }
@@ -73,8 +72,7 @@ namespace CallaRenDevice
                 for (int k = 0; k < n; k++)
                 {
                     float v = Round(ch, Alarm1(ch) + rnd.NextDouble() * (Range(ch) * 1.05 - Alarm1(ch)));
-                    DateTime t = t0.AddMinutes(-(n - k) * (45 + 7 * ch)).AddSeconds(-rnd.Next(1800));
-                    recs[ch].Add(new Rec { Value = v, State = State(ch, v), Time = t });
+                    recs[ch].Add(new Rec { Value = v, Time = t0.AddMinutes(-(n - k) * (45 + 7 * ch)).AddSeconds(-rnd.Next(1800)) });
                 }
             }
             port = new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
@@ -137,18 +135,11 @@ namespace CallaRenDevice
                 {
                     return Drop("bad EK2016 length");
                 }
-                if (buf.Count < total)
-                {
-                    return false;
-                }
-                byte[] f = buf.GetRange(0, total).ToArray();
-                if (f[total - 1] != 0x55 || Xor(f, total - 2) != f[total - 2])
+                if (buf.Count >= total && (buf[total - 1] != 0x55 || Xor(buf, total - 2) != buf[total - 2]))
                 {
                     return Drop("bad EK2016 frame");
                 }
-                buf.RemoveRange(0, total);
-                OnEk(f);
-                return true;
+                return Block(total, OnEk);
             }
             if (b == 0)
             {
@@ -161,26 +152,19 @@ namespace CallaRenDevice
             }
             if (b == 1 && buf[1] == 0 && buf[2] == 0 && buf[3] == 0xFF && buf[4] == 0xFF)
             {
-                return Block(135, OnHeader);
+                return Block(135, OnFirmware);
             }
             if (b == 2 && buf[3] == (byte)~buf[1] && buf[4] == (byte)~buf[2])
             {
-                return Block(1031, OnBlock);
+                return Block(1031, OnFirmware);
             }
             if (buf.Count < 8)
             {
                 return false;
             }
-            if (buf[1] == 3)
+            if (buf[1] == 3 && Crc16(buf, 6) == (buf[6] | buf[7] << 8))
             {
-                byte[] q = buf.GetRange(0, 8).ToArray();
-                ushort crc = Crc16(q, 6);
-                if (q[6] == (byte)crc && q[7] == (byte)(crc >> 8))
-                {
-                    buf.RemoveRange(0, 8);
-                    OnModbus(q);
-                    return true;
-                }
+                return Block(8, OnModbus);
             }
             return Drop("unknown byte");
         }
@@ -217,10 +201,10 @@ namespace CallaRenDevice
             return (byte)(v > Range(ch) ? (otherState ? 6 : 4) : v >= Alarm2(ch) ? 3 : v >= Alarm1(ch) ? 2 : 1);
         }
 
-        // Triangle between 5 % and peak (fractions of the range), period 60..90 s, phase k / n.
+        // Triangle between 5 % and peak (fractions of the range), period 61..112 s, phase k / n.
         static double Wave(double t, int k, int n, double peak)
         {
-            double x = t / (60 + 10 * (k % 4)) + k / (double)n;
+            double x = t / (61 + 17 * (k % 4)) + k / (double)n;
             return 0.05 + (peak - 0.05) * (1 - Math.Abs(2 * (x - Math.Floor(x)) - 1));
         }
 
@@ -242,9 +226,9 @@ namespace CallaRenDevice
             }
             int ch = p.Length > 0 ? p[0] : 0;
             int idx = p.Length >= 5 ? BitConverter.ToInt32(p, 1) : 0;
-            if (cmd >= 3 && cmd != 4 && cmd != 9 && cmd <= 10 && ch >= channels)
+            if (ch >= channels && cmd >= 3 && cmd <= 10 && cmd != 4 && cmd != 9)
             {
-                Reply(cmd, new[] { (byte)ch }, "ch " + ch + ": no such channel");
+                Reply(cmd, new[] { (byte)ch }, "ch {0}: no such channel", ch);
                 return;
             }
             List<Rec> rs = ch < channels ? recs[ch] : null;
@@ -259,15 +243,14 @@ namespace CallaRenDevice
                     byte[] mb = Encoding.ASCII.GetBytes(model);
                     Array.Copy(mb, name, Math.Min(10, mb.Length));
                     Reply(cmd, new[] { version, (byte)channels }.Concat(name).ToArray(),
-                        string.Format("devinfo: {0} v{1} {2} channels", model, version, channels));
+                        "devinfo: {0} v{1} {2} channels", model, version, channels);
                     break;
                 case 3:
                     Reply(cmd, Bytes(w =>
                     {
                         w.Write((byte)ch); w.Write((byte)1); w.Write((short)(ch % 17)); w.Write((short)Unit(ch));
                         w.Write((short)Dots(ch)); w.Write(Alarm1(ch)); w.Write(Alarm2(ch)); w.Write(Range(ch));
-                    }), string.Format("param ch {0}: type {1} unit {2} dots {3} alarms {4}/{5} range {6}",
-                        ch, ch % 17, Unit(ch), Dots(ch), Alarm1(ch), Alarm2(ch), Range(ch)));
+                    }), "param ch {0}: type {1} unit {2} alarms {3}/{4} range {5}", ch, ch % 17, Unit(ch), Alarm1(ch), Alarm2(ch), Range(ch));
                     break;
                 case 5:
                     float v = Value(ch, DateTime.Now);
@@ -276,43 +259,44 @@ namespace CallaRenDevice
                     {
                         w.Write((byte)ch); w.Write((byte)1); w.Write(updates[ch]++); w.Write(v); w.Write((short)Dots(ch));
                         w.Write((short)st); w.Write((short)(ch % 17)); w.Write((short)Unit(ch)); w.Write(Range(ch)); w.Write(beep);
-                    }), string.Format("live ch {0}: {1} state {2}", ch, v, st));
+                    }), "live ch {0}: {1} state {2}", ch, v, st);
                     break;
                 case 6:
-                    Reply(cmd, BitConverter.GetBytes(rs.Count), string.Format("record count ch {0}: {1}", ch, rs.Count));
+                    Reply(cmd, BitConverter.GetBytes(rs.Count), "record count ch {0}: {1}", ch, rs.Count);
                     break;
                 case 7:
                     if (idx < 0 || idx >= rs.Count)
                     {
-                        Reply(cmd, p.Take(5).ToArray(), string.Format("record ch {0} #{1}: none", ch, idx));
+                        Reply(cmd, p.Take(5).ToArray(), "record ch {0} #{1}: none", ch, idx);
                         break;
                     }
                     Rec r = rs[idx];
+                    byte rst = State(ch, r.Value);
                     Reply(cmd, Bytes(w =>
                     {
                         w.Write((byte)ch); w.Write(idx);
                         if (otherRecord)
                         {
-                            w.Write((short)(ch % 17)); w.Write(r.Value); w.Write((byte)Unit(ch)); w.Write(r.State);
+                            w.Write((short)(ch % 17)); w.Write(r.Value); w.Write((byte)Unit(ch)); w.Write(rst);
                         }
                         else
                         {
-                            w.Write((ushort)Math.Round(r.Value * 10)); w.Write(r.State);
+                            w.Write((ushort)Math.Round(r.Value * 10)); w.Write(rst);
                         }
                         WriteTime(w, r.Time);
-                    }), string.Format("record ch {0} #{1}: {2} state {3} at {4:yyyy-MM-dd HH:mm:ss}", ch, idx, r.Value, r.State, r.Time));
+                    }), "record ch {0} #{1}: {2} state {3} at {4:yyyy-MM-dd HH:mm:ss}", ch, idx, r.Value, rst, r.Time);
                     break;
                 case 8:
                     int had = rs.Count;
                     rs.Clear();
-                    Reply(cmd, new[] { (byte)ch }, string.Format("clear ch {0}: {1} records removed", ch, had));
+                    Reply(cmd, new[] { (byte)ch }, "clear ch {0}: {1} records removed", ch, had);
                     break;
                 case 9:
                     if (p.Length > 0)
                     {
                         beep = p[0];
                     }
-                    Reply(cmd, new[] { beep }, "beep " + beep);
+                    Reply(cmd, new[] { beep }, "beep {0}", beep);
                     break;
                 case 10:
                     SendDataLog(ch, idx);
@@ -326,13 +310,13 @@ namespace CallaRenDevice
         // Command 10: a 16-byte header frame, then long packets of 138 bytes with up to 32 floats each.
         static void SendDataLog(int ch, int idx)
         {
-            DateTime now = DateTime.Now;
-            DateTime start = new DateTime(now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second).AddSeconds(-20 * logItems);
+            long now = DateTime.Now.Ticks;
+            DateTime start = new DateTime(now - now % TimeSpan.TicksPerSecond).AddSeconds(-20 * logItems);
             int packs = (logItems + 31) / 32;
             Reply(10, Bytes(w =>
             {
                 w.Write((byte)ch); w.Write(idx); w.Write((uint)logItems); WriteTime(w, start); w.Write((byte)packs);
-            }), string.Format("data log ch {0}: {1} items from {2:yyyy-MM-dd HH:mm:ss}, {3} packets", ch, logItems, start, packs));
+            }), "data log ch {0}: {1} items from {2:yyyy-MM-dd HH:mm:ss}, {3} packets", ch, logItems, start, packs);
             Thread.Sleep(100);
             for (int k = 0; k < packs; k++)
             {
@@ -352,7 +336,7 @@ namespace CallaRenDevice
             }
         }
 
-        static void Reply(int cmd, byte[] p, string what)
+        static void Reply(int cmd, byte[] p, string what, params object[] a)
         {
             byte[] d = new byte[p.Length + 10];
             int len = p.Length + 6;
@@ -362,7 +346,7 @@ namespace CallaRenDevice
             d[8 + p.Length] = Xor(d, 8 + p.Length);
             d[9 + p.Length] = 0x55;
             Send(d);
-            Log("EK2016 cmd {0} {1}", cmd, what);
+            Log("EK2016 cmd " + cmd + " " + what, a);
         }
 
         static void WriteTime(BinaryWriter w, DateTime t)
@@ -382,7 +366,7 @@ namespace CallaRenDevice
             byte[] r = new byte[5 + n * 10];
             r[0] = q[0]; r[1] = 3; r[2] = (byte)(n * 10);
             double t = (DateTime.Now - t0).TotalSeconds;
-            var states = new StringBuilder();
+            string states = "";
             for (int i = 0; i < n; i++)
             {
                 // Channel c: range 1000 shown with 0..3 decimals (codes 1, 2, 4, 8); every 8th channel not live.
@@ -400,65 +384,52 @@ namespace CallaRenDevice
                     r[3 + i * 10 + 2 * k] = (byte)(regs[k] >> 8);
                     r[4 + i * 10 + 2 * k] = (byte)regs[k];
                 }
-                states.Append(nliv == 1 ? '-' : (char)('0' + sta));
+                states += nliv == 1 ? "-" : sta.ToString();
             }
-            ushort crc = Crc16(r, r.Length - 2);
+            int crc = Crc16(r, r.Length - 2);
             r[r.Length - 2] = (byte)crc;
             r[r.Length - 1] = (byte)(crc >> 8);
             Send(r);
             Log("RTU host {0} ch {1}..{2}: states {3}", addr, first + 1, first + n, states);
         }
 
-        // ---- firmware (FormUpgrade's YMODEM-like blocks) ----
-        static void OnHeader(byte[] b)
+        // ---- firmware (FormUpgrade's YMODEM-like blocks: 0x01 header or end, 0x02 data) ----
+        static void OnFirmware(byte[] b)
         {
-            byte[] pl = b.Skip(5).Take(128).ToArray();
-            if (Xmodem(pl) != (b[133] << 8 | b[134]))
+            int no = b[1] << 8 | b[2], n = b.Length - 7;
+            byte[] pl = b.Skip(5).Take(n).ToArray();
+            string what = b[0] == 2 ? "block " + no : pl.All(x => x == 0) ? "end" : "header";
+            if (Xmodem(pl) != (b[n + 5] << 8 | b[n + 6]))
             {
-                Send(new byte[] { 0x15 });
-                Log("firmware header: bad CRC, NAK");
-                return;
+                Send(0x15);
+                Log("firmware {0}: bad CRC, NAK", what);
             }
-            if (pl.All(x => x == 0))
+            else if (b[0] == 2)
             {
-                byte[] image = fwBlocks.Values.SelectMany(x => x).ToArray();
-                if (fwSize > 0 && fwSize < image.Length)
-                {
-                    image = image.Take((int)fwSize).ToArray();
-                }
-                string tail = new string(Encoding.ASCII.GetString(image.Skip(Math.Max(0, image.Length - 17)).ToArray())
-                    .Where(x => x >= ' ' && x < 127).ToArray());
-                Send(new byte[] { 0x06 });
-                Log("firmware end: ACK; {0}: {1} blocks, {2} of {3} bytes, version {4} (file tail \"{5}\")",
-                    fwName, fwBlocks.Count, image.Length, fwSize, fwVersion, tail);
-                return;
+                fwBlocks[no] = pl;
+                Send(0x06);
+                Log("firmware {0}: ACK", what);
             }
-            string[] parts = Encoding.ASCII.GetString(pl).Split('\0');
-            fwName = parts[0];
-            long.TryParse(parts.Length > 1 ? parts[1] : "", out fwSize);
-            fwVersion = parts.Length > 2 ? parts[2] : "";
-            fwBlocks.Clear();
-            Send(new byte[] { 0x06, 0x43 });
-            Log("firmware header: {0}, {1} bytes, version {2}: ACK C", fwName, fwSize, fwVersion);
-        }
-
-        static void OnBlock(byte[] b)
-        {
-            int no = b[1] << 8 | b[2];
-            byte[] data = b.Skip(5).Take(1024).ToArray();
-            if (Xmodem(data) != (b[1029] << 8 | b[1030]))
+            else if (what == "end")
             {
-                Send(new byte[] { 0x15 });
-                Log("firmware block {0}: bad CRC, NAK", no);
-                return;
+                Send(0x06);
+                Log("firmware end: ACK; {0}: {1} blocks, {2} of {3} bytes, version {4}",
+                    fwName, fwBlocks.Count, Math.Min(fwSize, fwBlocks.Count * 1024L), fwSize, fwVersion);
             }
-            fwBlocks[no] = data;
-            Send(new byte[] { 0x06 });
-            Log("firmware block {0}: ACK", no);
+            else
+            {
+                string[] parts = Encoding.ASCII.GetString(pl).Split('\0');
+                fwName = parts[0];
+                long.TryParse(parts.Length > 1 ? parts[1] : "", out fwSize);
+                fwVersion = parts.Length > 2 ? parts[2] : "";
+                fwBlocks.Clear();
+                Send(0x06, 0x43);
+                Log("firmware header: {0}, {1} bytes, version {2}: ACK C", fwName, fwSize, fwVersion);
+            }
         }
 
         // ---- helpers ----
-        static void Send(byte[] b)
+        static void Send(params byte[] b)
         {
             double gap = (DateTime.Now - lastWrite).TotalMilliseconds;
             if (gap < 30)
@@ -480,7 +451,7 @@ namespace CallaRenDevice
             return ms.ToArray();
         }
 
-        static byte Xor(byte[] d, int len)
+        static byte Xor(IList<byte> d, int len)
         {
             byte x = 0;
             for (int i = 0; i < len; i++)
@@ -491,15 +462,15 @@ namespace CallaRenDevice
         }
 
         // Modbus CRC-16 register value: its low byte goes on the wire first.
-        static ushort Crc16(byte[] d, int len)
+        static int Crc16(IList<byte> d, int len)
         {
-            ushort crc = 0xFFFF;
+            int crc = 0xFFFF;
             for (int i = 0; i < len; i++)
             {
                 crc ^= d[i];
                 for (int k = 0; k < 8; k++)
                 {
-                    crc = (crc & 1) != 0 ? (ushort)((crc >> 1) ^ 0xA001) : (ushort)(crc >> 1);
+                    crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xA001 : crc >> 1;
                 }
             }
             return crc;
@@ -522,7 +493,7 @@ namespace CallaRenDevice
 
         static void Log(string fmt, params object[] a)
         {
-            string s = DateTime.Now.ToString("HH:mm:ss.fff ") + string.Format(CultureInfo.InvariantCulture, fmt, a);
+            string s = DateTime.Now.ToString("HH:mm:ss.fff ") + string.Format(fmt, a);
             Console.WriteLine(s);
             if (logFile != null)
             {

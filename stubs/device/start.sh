@@ -36,9 +36,14 @@ done
 # Keep the program's end open, so socat lives on when the program closes and reopens the port.
 sleep infinity <>"$PORT" &
 pids+=($!)
+: >"$RUN/device.log"
 mono "$RUN/device/Device.exe" port="$DEV" model="${MODEL:-EK-2016}" channels="${CHANNELS:-4}" hosts="${HOSTS:-8,30}" \
     records="${RECORDS:-3}" logitems="${LOGITEMS:-90}" log="$RUN/device.log" &
 pids+=($!)
+for i in $(seq 100); do
+    [ -s "$RUN/device.log" ] && break
+    sleep 0.1
+done
 if [ -n "$NOAPP" ]; then
     echo "device on $PORT (log $RUN/device.log); Ctrl-C stops it"
     wait "${pids[2]}"
