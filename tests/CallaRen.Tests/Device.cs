@@ -17,6 +17,8 @@ namespace CallaRen.Tests
         public string Model = "EK-2016";
         public int Channels = 2;
         public int[] Records = { 2, 1 };
+        public float[] Values = { 10, 11 };
+        public bool Silent;
         public readonly List<int[]> Requests = new List<int[]>();  // cmd, channel
         List<byte> pending = new List<byte>();
 
@@ -60,10 +62,31 @@ namespace CallaRen.Tests
                 case 0: case 1: case 9: return Frame(cmd, 1);
                 case 2: return Frame(2, new byte[] { 3, (byte)Channels }.Concat(Encoding.ASCII.GetBytes(Model.PadRight(10, '\0'))).ToArray());
                 case 3: return Frame(3, Param(ch, ch, 25, 50, 100));
-                case 5: return Frame(5, Live(ch, 10 + ch, 1, ch));
+                case 5: return Silent ? null : Frame(5, Live(ch, Values[ch], Values[ch] >= 50 ? 3 : Values[ch] >= 25 ? 2 : 1, ch));
                 case 6: return Frame(6, BitConverter.GetBytes(ch < Records.Length ? Records[ch] : 0));
                 case 7: return Frame(7, Record(ch, BitConverter.ToInt32(p, 1)));
                 case 8: Records[ch] = 0; return Frame(8, (byte)ch);
+                case 10:
+                    Pty.Send(Frame(10, new byte[] { (byte)ch, 0, 0, 0, 0, 40, 0, 0, 0, 26, 12, 13, 10, 0, 0, 2 }));
+                    for (int k = 0; k < 2; k++)
+                    {
+                        T.Pump(150);
+                        int n = k == 0 ? 32 : 8;
+                        byte[] pk = new byte[138];
+                        pk[0] = 0xAA; pk[2] = 134; pk[3] = (byte)(0xAA ^ 134); pk[4] = (byte)ch; pk[5] = (byte)k;
+                        pk[6] = (byte)(k == 1 ? 0xFF : 0); pk[7] = (byte)n;
+                        for (int j = 0; j < n; j++)
+                        {
+                            BitConverter.GetBytes(k * 32 + j + 0.5f).CopyTo(pk, 8 + j * 4);
+                        }
+                        for (int j = 0; j < 136; j++)
+                        {
+                            pk[136] ^= pk[j];
+                        }
+                        pk[137] = 0x55;
+                        Pty.Send(pk);
+                    }
+                    return null;
             }
             return null;
         }
