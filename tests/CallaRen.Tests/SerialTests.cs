@@ -1,0 +1,123 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace CallaRen.Tests
+{
+    public class SerialTests
+    {
+        static byte[] Modbus(byte[] frame)
+        {
+            ushort crc = new CRC().GetCRC(frame, frame.Length);
+            return frame.Concat(new[] { (byte)(crc >> 8), (byte)crc }).ToArray();
+        }
+
+        [Fact]
+        public void Rs485PollsEachHostAndShowsAndStoresItsChannels()
+        {
+            string ini = "[Main]\nhostNum=2\npageMax=8\nshowTime=3\nmaxLine=1000\nSTT=False\nLun=0\nLANGUAGE=ChineseSimplified\nCOM=\nPRODUCT=1\n"
+                + "[Host1]\nchNum=2\nHostInfo=----,----,----,----\nCh1=----,----,----,----\nCh2=----,----,----,----\n"
+                + "[Host2]\nchNum=3\nHostInfo=----,----,----,----\nCh1=----,----,----,----\nCh2=----,----,----,----\nCh3=----,----,----,----\n";
+            using (PtyPair pty = new PtyPair())
+            {
+                Form1 f = T.NewForm(ini);
+                try
+                {
+                    f.sqlHelper.ClearHistoryData(2);
+                    ComboBox com = (ComboBox)T.Get(f, "comboSelectCom");
+                    com.Items.Add(pty.AppEnd);
+                    com.SelectedItem = pty.AppEnd;
+                    T.Click(f, "buttonStartMonitor_Click");
+                    for (int host = 1; host <= 2; host++)
+                    {
+                        byte[] req = pty.Take(8);
+                        int n = host + 1;
+                        Assert.Equal(Modbus(new byte[] { (byte)host, 3, 0, 0, 0, (byte)(n * 5) }), req);
+                        byte[] reply = { (byte)host, 3, (byte)(n * 10) };
+                        for (int c = 0; c < n; c++)
+                        {
+                            // value 123 with one decimal, unit ppm, live, state normal or alarm 2
+                            reply = reply.Concat(new byte[] { 0, 123, 0, 2, 0, 2, 0, 0, 0, (byte)(c == 0 ? 3 : 1) }).ToArray();
+                        }
+                        pty.Send(Modbus(reply));
+                    }
+                    T.Pump(300);
+                    var dcs = (System.Collections.Generic.List<DataCore>)T.Get(f, "dcs");
+                    Assert.Equal(3, dcs[1].dgvs.Take(3).Count(g => g.Rows.Cast<DataGridViewRow>().Any(r => "12.3".Equals(r.Cells[1].Value))));
+                    Assert.Equal("ppm", dcs[1].dgvs[2].Rows[0].Cells[2].Value);
+                    Assert.Equal("高报", dcs[0].dgvs[dcs[0].chNum].Rows[0].Cells[3].Value);
+                    string from = DateTime.Now.AddMinutes(-1).ToString("yyyy-MM-dd HH:mm:ss"), to = DateTime.Now.AddMinutes(1).ToString("yyyy-MM-dd HH:mm:ss");
+                    Assert.Equal(3, f.sqlHelper.GetBH50HistoryData(from, to, 2));
+                    Assert.Equal(12.3f, float.Parse(f.dLstHisData[2][0].strShow));
+                }
+                finally
+                {
+                    T.Call(f, "Form1_FormClosing", f, null);
+                    f.Dispose();
+                }
+            }
+        }
+
+        [Fact]
+        public void FirmwareUpgradeSendsCheckedBlocksAndSavesTheNewVersion()
+        {
+            using (PtyPair pty = new PtyPair())
+            {
+                Form1 f = T.NewForm();
+                FormUpgrade up = new FormUpgrade();
+                IntPtr h = up.Handle;
+                try
+                {
+                    T.Set(f, "fug", up);
+                    ComboBox com = (ComboBox)T.Get(f, "comboSelectCom");
+                    com.Items.Add(pty.AppEnd);
+                    com.SelectedItem = pty.AppEnd;
+                    T.Answer(DialogResult.OK, () => T.Click(up, "button_com_Click"));
+                    Assert.True(f.serialPort.IsOpen);
+                    byte[] image = Enumerable.Range(0, 1500).Select(i => (byte)i).ToArray();
+                    T.Set(up, "allByteFile", image);
+                    up.fileName = "fw.bin";
+                    up.version = "V2.1";
+                    ((TextBox)T.Get(up, "textBox_newv")).Text = "V2.1";
+                    T.Click(up, "button_start_Click");
+
+                    byte[] header = pty.Take(192);
+                    Assert.Equal(new byte[] { 1, 0, 0, 0xFF, 0xFF }, header.Take(5).ToArray());
+                    ushort crc = new CRC().Cal_CRC16(header.Skip(5).Take(128).ToArray());
+                    Assert.Equal(new[] { (byte)(crc >> 8), (byte)crc }, header.Skip(133).Take(2).ToArray());
+                    pty.Send(new byte[] { 0x06, 0x43 });
+                    // block 1, block 2 refused once (the program steps back a block), then accepted
+                    int[] expect = { 1, 2, 1, 2 };
+                    byte[] answer = { 0x06, 0x15, 0x06, 0x06 };
+                    for (int k = 0; k < expect.Length; k++)
+                    {
+                        byte[] block = pty.Take(1088, 5000);
+                        Assert.Equal(new byte[] { 2, 0, (byte)expect[k] }, block.Take(3).ToArray());
+                        crc = new CRC().Cal_CRC16(block.Skip(5).Take(1024).ToArray());
+                        Assert.Equal(new[] { (byte)(crc >> 8), (byte)crc }, block.Skip(1029).Take(2).ToArray());
+                        pty.Send(new[] { answer[k] });
+                    }
+                    byte[] end = pty.Take(192, 5000);
+                    Assert.Equal(1, end[0]);
+                    Assert.All(end.Skip(5).Take(128), b => Assert.Equal(0, b));
+                    var shown = T.Answer(DialogResult.OK, () =>
+                    {
+                        pty.Send(new byte[] { 0x06 });
+                        T.Until(() => Form1.P_version == "V2.1", 5000);
+                        T.Pump(300);
+                    });
+                    Assert.Contains("更新完成", shown);
+                    Assert.Equal("V2.1", new IniFiles(f.configFile).IniReadValue("Main", "VERSION"));
+                }
+                finally
+                {
+                    up.StopTimer();
+                    up.Dispose();
+                    T.Call(f, "Form1_FormClosing", f, null);
+                    f.Dispose();
+                }
+            }
+        }
+    }
+}
