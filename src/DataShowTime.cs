@@ -89,7 +89,12 @@ namespace CallaRen
             // Font sizes follow the bar height: at a height of 60 the date font is 20 and the ID
             // font is 15.
             Font f = new Font("微软雅黑", this.Height / 3, FontStyle.Regular);
-            labelID.Font = new Font("微软雅黑", this.Height / 4, FontStyle.Regular);
+            // A font set anew on every paint makes Mono paint without end, so fonts change with the size only.
+            if (!f.Equals(labelDate.Font))
+            {
+                labelID.Font = new Font("微软雅黑", this.Height / 4, FontStyle.Regular);
+                labelDate.Font = f;
+            }
             if (Form1.ProduceType == 1)
             {
                 labelID.Text = Encoding.ASCII.GetString(pOWnerTS.pForm1.devType);
@@ -103,7 +108,6 @@ namespace CallaRen
             labelID.SetBounds(0, 0, this.Height * 3, this.Height);
             int iw = this.Height * 5;
 
-            labelDate.Font = f;
             labelDate.BackColor = Color.Transparent;
             labelDate.ForeColor = Color.FromArgb(PAN_C, PAN_C, PAN_C);
             labelDate.SetBounds(this.Width - iw, 0, iw, this.Height);
