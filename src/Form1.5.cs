@@ -181,7 +181,7 @@ namespace CallaRen
         string[][] sDeviceState = { new string[] { "设备:未连接", "設備:未連接", "Device: disconnected" },
             new string[] { "设备:连接中", "設備:連接中", "Device: connecting" }, new string[] { "设备:已连接", "設備:已連接", "Device: connected" } };
         string[][] sUserState = { new string[] { "用户:未登录", "用戶:未登錄", "User: not logged in" } };
-        string[][] sConnected = { new string[] { "串口:关闭", "串口:關閉", "Port: closed" }, new string[] { "串口:打开", "串口:打開", "Port: open" } };
+        string[][] sConnected = { new string[] { "服务器:未连接", "伺服器:未連接", "Server: not connected" } };
         string[][] sDeviceType = { new string[] { "主机模式", "主機模式", "Host mode" }, new string[] { "RS485模式", "RS485模式", "RS485 mode" } };
         string[] sDeviceRealData = { "设备实时数据", "設備實時數據", "Device live data" };
         string[] sDeviceHisAlarm = { "设备历史报警", "設備歷史報警", "Device alarm history" };
@@ -320,8 +320,6 @@ namespace CallaRen
             }
             comName = comboSelectCom.Text;
             writeIniParam();
-            iConnected = 1;
-            labelNet.Text = sConnected[iConnected][language];
             buffer.Clear();
             devRecord.clear();
             setBtnState(1);
@@ -355,6 +353,8 @@ namespace CallaRen
                 timerX.Stop();
                 stopAlarm();
                 buttonStartCollect.Text = sStartCollect[language];
+                button_update.Enabled = true;
+                cmbRecTime.Enabled = true;
                 setBtnState(serialPort.IsOpen ? 1 : 0);
                 return;
             }

@@ -241,7 +241,7 @@ namespace CallaRen
 
         private void buttonHistoryView_Click(object sender, EventArgs e)
         {
-
+            new Form1DataShow().ShowDialog();
         }
 
         private void buttonAutoConnect_Click(object sender, EventArgs e)
