@@ -494,7 +494,14 @@ namespace CallaRen
 
         private void buttonDevRecordExport_Click(object sender, EventArgs e)
         {
-            ExportDevAlarmRecord();
+            try
+            {
+                ExportDevAlarmRecord();
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+                // The files are written; only opening their folder with explorer.exe fails off Windows.
+            }
         }
 
         private void Form1_Shown(object sender, EventArgs e)

@@ -126,14 +126,7 @@ namespace CallaRen.Tests
                 Assert.Equal("39.5 ppm", grids[1].Rows[39].Cells[1].Value);
                 Assert.Equal("低报", grids[0].Rows[30].Cells[2].Value);
                 string[] before = System.IO.Directory.GetFiles(Form1.pathApp, "*DevRecord*");
-                try
-                {
-                    T.Click(f, "buttonDevRecordExport_Click");
-                }
-                catch (System.ComponentModel.Win32Exception)
-                {
-                    // the first commit opens the folder with explorer.exe, which Linux lacks
-                }
+                T.Click(f, "buttonDevRecordExport_Click");
                 Assert.Equal(2, System.IO.Directory.GetFiles(Form1.pathApp, "*DevRecord*").Except(before).Count());
             }
         }
