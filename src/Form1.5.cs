@@ -226,14 +226,18 @@ namespace CallaRen
         {
             frmMain = this;
             InitializeComponent();
+            // The saved language is needed before the host/probe tree and its window are built.
+            IniFiles ini = new IniFiles(configFile);
+            curLanguage = ini.IniReadValue("Main", "LANGUAGE");
+            language = Math.Max(0, Array.IndexOf(Languages, curLanguage));
+            MultiLanguage.DefaultLanguage = Languages[language];
+            versionCur = ini.IniReadValue("Main", "VERSION");
             formDeviceConfig = new FormDeviceConfig();
             readIniFile();
-            language = curLanguage == "English" ? 2 : curLanguage == "Chinese" ? 1 : 0;
-            versionCur = new IniFiles(configFile).IniReadValue("Main", "VERSION");
             initTabView();
             initAlarm();
             flashCOM();
-            ChangeLanguage(curLanguage);
+            ChangeLanguage(Languages[language]);
             BarCheckItem[language].Checked = true;
             dropDownButton_language.Text = BarCheckItem[language].Caption;
             SetLanguage();
@@ -283,11 +287,15 @@ namespace CallaRen
             Debug.Print(BitConverter.ToString(buf));
         }
 
+        static readonly string[] Languages = { "ChineseSimplified", "Chinese", "English" };
+
         public void ChangeLanguage(string name)
         {
             string errinfo;
             MultiLanguage.DefaultLanguage = name;
             MultiLanguage.LoadLanguage(this, out errinfo);
+            MultiLanguage.LoadLanguage(formDeviceConfig, out errinfo);
+            formDeviceConfig.SetLanguage(Math.Max(0, Array.IndexOf(Languages, name)));
         }
 
         public void flashCOM()
