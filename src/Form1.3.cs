@@ -640,11 +640,11 @@ namespace CallaRen
                         strSta = STA[sta, language];
                         data = 0.0;
                     }
-                    if (dGdHost[hostId][i].Count > iChartNumGd)
+                    if (dGdHost[hostId][chIndex].Count > iChartNumGd)
                     {
-                        dGdHost[hostId][i].Dequeue();
+                        dGdHost[hostId][chIndex].Dequeue();
                     }
-                    dGdHost[hostId][i].Enqueue(data);
+                    dGdHost[hostId][chIndex].Enqueue(data);
 
                     wdgSD[hostId - 1][chIndex] = 5;
                     DataCore dc = dcs[hostId - 1];
@@ -662,10 +662,10 @@ namespace CallaRen
                             int row_count = dgv.Rows.Add();
                             var time = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff");
                             dgv.Rows[row_count].Cells[0].Value = strId;
-                            dgv.Rows[row_count].Cells[1].Value = strVal;
-                            dgv.Rows[row_count].Cells[2].Value = strUni;
-                            dgv.Rows[row_count].Cells[3].Value = strSta;
-                            dgv.Rows[row_count].Cells[4].Value = time;
+                            dgv.Rows[row_count].Cells[2].Value = strVal;
+                            dgv.Rows[row_count].Cells[3].Value = strUni;
+                            dgv.Rows[row_count].Cells[4].Value = strSta;
+                            dgv.Rows[row_count].Cells[5].Value = time;
                             dgv.FirstDisplayedScrollingRowIndex = row_count;
                         }
                     }));
@@ -732,10 +732,10 @@ namespace CallaRen
                             AlarmCnt = 0;
                         }
 
-                        DataGridView dgvj = dc.dgvs[chNum];
+                        DataGridView dgvj = dc.dgvs[dc.chNum];
                         var strIdj = "";
 
-                        var cidj = chId[hostId - 1][sCh + chNum - 1]++;
+                        var cidj = chId[hostId - 1][dc.chNum]++;
                         strIdj = cidj.ToString();
                         this.Invoke(new EventHandler((b, e1) =>
                         {
@@ -744,10 +744,10 @@ namespace CallaRen
                                 int row_count = dgvj.Rows.Add();
                                 var time = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff");
                                 dgvj.Rows[row_count].Cells[0].Value = strIdj;
-                                dgvj.Rows[row_count].Cells[1].Value = strVal;
-                                dgvj.Rows[row_count].Cells[2].Value = strUni;
-                                dgvj.Rows[row_count].Cells[3].Value = strSta;
-                                dgvj.Rows[row_count].Cells[4].Value = time;
+                                dgvj.Rows[row_count].Cells[2].Value = strVal;
+                                dgvj.Rows[row_count].Cells[3].Value = strUni;
+                                dgvj.Rows[row_count].Cells[4].Value = strSta;
+                                dgvj.Rows[row_count].Cells[5].Value = time;
                                 dgvj.FirstDisplayedScrollingRowIndex = row_count;
                             }
                         }));

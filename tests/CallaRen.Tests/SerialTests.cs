@@ -18,7 +18,7 @@ namespace CallaRen.Tests
         {
             string ini = "[Main]\nhostNum=2\npageMax=8\nshowTime=3\nmaxLine=1000\nSTT=False\nLun=0\nLANGUAGE=ChineseSimplified\nCOM=\nPRODUCT=1\n"
                 + "[Host1]\nchNum=2\nHostInfo=----,----,----,----\nCh1=----,----,----,----\nCh2=----,----,----,----\n"
-                + "[Host2]\nchNum=3\nHostInfo=----,----,----,----\nCh1=----,----,----,----\nCh2=----,----,----,----\nCh3=----,----,----,----\n";
+                + "[Host2]\nchNum=27\nHostInfo=----,----,----,----\n" + string.Concat(Enumerable.Range(1, 27).Select(i => "Ch" + i + "=----,----,----,----\n"));
             using (PtyPair pty = new PtyPair())
             {
                 Form1 f = T.NewForm(ini);
@@ -29,26 +29,30 @@ namespace CallaRen.Tests
                     com.Items.Add(pty.AppEnd);
                     com.SelectedItem = pty.AppEnd;
                     T.Click(f, "buttonStartMonitor_Click");
-                    for (int host = 1; host <= 2; host++)
+                    // host 1 (2 channels), then host 2 in pages of 25 and 2 channels
+                    foreach (int[] page in new[] { new[] { 1, 0, 2 }, new[] { 2, 0, 25 }, new[] { 2, 25, 2 } })
                     {
                         byte[] req = pty.Take(8);
-                        int n = host + 1;
-                        Assert.Equal(Modbus(new byte[] { (byte)host, 3, 0, 0, 0, (byte)(n * 5) }), req);
+                        int host = page[0], n = page[2];
+                        Assert.Equal(Modbus(new byte[] { (byte)host, 3, 0, (byte)(page[1] * 5), 0, (byte)(n * 5) }), req);
                         byte[] reply = { (byte)host, 3, (byte)(n * 10) };
                         for (int c = 0; c < n; c++)
                         {
-                            // value 123 with one decimal, unit ppm, live, state normal or alarm 2
+                            // value 123 with one decimal, unit ppm, live, state alarm 2 on the page's first channel
                             reply = reply.Concat(new byte[] { 0, 123, 0, 2, 0, 2, 0, 0, 0, (byte)(c == 0 ? 3 : 1) }).ToArray();
                         }
                         pty.Send(Modbus(reply));
                     }
                     T.Pump(300);
                     var dcs = (System.Collections.Generic.List<DataCore>)T.Get(f, "dcs");
-                    Assert.Equal(3, dcs[1].dgvs.Take(3).Count(g => g.Rows.Cast<DataGridViewRow>().Any(r => "12.3".Equals(r.Cells[1].Value))));
-                    Assert.Equal("ppm", dcs[1].dgvs[2].Rows[0].Cells[2].Value);
-                    Assert.Equal("高报", dcs[0].dgvs[dcs[0].chNum].Rows[0].Cells[3].Value);
+                    Assert.All(dcs[1].dgvs.Take(27), g => Assert.Equal("12.3", g.Rows[0].Cells[2].Value));
+                    Assert.Equal(new object[] { "ppm", "正常" }, new[] { dcs[1].dgvs[26].Rows[0].Cells[3].Value, dcs[1].dgvs[26].Rows[0].Cells[4].Value });
+                    Assert.Equal(new[] { "高报", "高报" }, dcs[1].dgvs[27].Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells[4].Value).ToArray());
+                    Assert.Single(dcs[1].dgvs[25].Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow));
+                    var queues = (System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<System.Collections.Generic.Queue<double>>>)T.Get(f, "dGdHost");
+                    Assert.Single(queues[2][26]);
                     string from = DateTime.Now.AddMinutes(-1).ToString("yyyy-MM-dd HH:mm:ss"), to = DateTime.Now.AddMinutes(1).ToString("yyyy-MM-dd HH:mm:ss");
-                    Assert.Equal(3, f.sqlHelper.GetBH50HistoryData(from, to, 2));
+                    Assert.Equal(25, f.sqlHelper.GetBH50HistoryData(from, to, 2));
                     Assert.Equal(12.3f, float.Parse(f.dLstHisData[2][0].strShow));
                 }
                 finally
