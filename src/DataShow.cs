@@ -23,25 +23,5 @@ namespace CallaRen
 
         public HsData[] hss;
         public bool playing = true;
-
-        public static HsData[] MakeHosts(int[] chCounts)
-        {
-            HsData[] h = new HsData[chCounts.Length];
-            for (int i = 0; i < h.Length; i++)
-            {
-                h[i] = new HsData();
-                h[i].chs = new ChData[chCounts[i]];
-                for (int j = 0; j < chCounts[i]; j++)
-                {
-                    h[i].chs[j] = new ChData();
-                }
-            }
-            return h;
-        }
-
-        public DataShow(int[] chCounts)
-        {
-            hss = MakeHosts(chCounts);
-        }
     }
 }

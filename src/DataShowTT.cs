@@ -7,15 +7,5 @@ namespace CallaRen
     {
         public DataShow.HsData[] hss;
         public bool playing = true;
-
-        public DataShowTT(int hostCount)
-        {
-            int[] counts = new int[hostCount];
-            for (int i = 0; i < hostCount; i++)
-            {
-                counts[i] = 1;
-            }
-            hss = DataShow.MakeHosts(counts);
-        }
     }
 }
