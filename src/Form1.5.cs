@@ -5,7 +5,6 @@ using System.Drawing;
 using System.IO.Ports;
 using System.Linq;
 using System.Media;
-using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
@@ -336,6 +335,7 @@ namespace CallaRen
                 iDeviceState = 1;
                 labelDevSta.Text = sDeviceState[iDeviceState][language];
                 lstQasName.Clear();
+                datetimeQueue.Clear();
                 HistoryAlarmInfo.Clear();
                 channelRead = 0;
                 dataRead = 0;
@@ -393,21 +393,8 @@ namespace CallaRen
             {
                 return;
             }
-            Queue<double> q = lstDataQueue[sp.channel];
-            q.Enqueue(sp.show);
-            while (q.Count > datetimeQueue.Count)
-            {
-                q.Dequeue();
-            }
-            Series s = chart1.Series[sp.channel];
-            s.Points.Clear();
-            DateTime[] times = datetimeQueue.ToArray();
-            double[] vals = q.ToArray();
-            for (int i = 0; i < vals.Length; i++)
-            {
-                s.Points.AddXY(times[times.Length - vals.Length + i].ToOADate(), vals[i]);
-            }
-            chart1.Invalidate();
+            lstDataQueue[sp.channel].Enqueue(sp.show);
+            Plot(chart1.Series[sp.channel], datetimeQueue, lstDataQueue[sp.channel]);
         }
 
         private void UpdateQueueValueGD(int hostId)
@@ -417,17 +404,23 @@ namespace CallaRen
             {
                 InitChartGd();
             }
-            DateTime[] times = datetimeQueueGd.ToArray();
             for (int i = 0; i < lst.Count; i++)
             {
-                double[] vals = lst[i].ToArray();
-                chart1.Series[i].Points.Clear();
-                for (int j = 0; j < vals.Length && j < times.Length; j++)
-                {
-                    chart1.Series[i].Points.AddXY(times[times.Length - Math.Min(vals.Length, times.Length) + j].ToOADate(), vals[j]);
-                }
+                Plot(chart1.Series[i], datetimeQueueGd, lst[i]);
             }
-            chart1.Invalidate();
+        }
+
+        // The newest values are drawn against the newest times.
+        static void Plot(Series s, Queue<DateTime> times, Queue<double> values)
+        {
+            DateTime[] t = times.ToArray();
+            double[] v = values.ToArray();
+            int n = Math.Min(t.Length, v.Length);
+            s.Points.Clear();
+            for (int i = 0; i < n; i++)
+            {
+                s.Points.AddXY(t[t.Length - n + i].ToOADate(), v[v.Length - n + i]);
+            }
         }
 
         public void InitChartGd()

@@ -43,20 +43,9 @@ namespace CallaRen
 
         public void UpdateInfo(int percent)
         {
-            if (IsDisposed)
-            {
-                return;
-            }
-            if (InvokeRequired)
-            {
-                BeginInvoke(new Action<int>(UpdateInfo), percent);
-                return;
-            }
-            percent = Math.Max(0, Math.Min(100, percent));
             progressBar.Value = percent;
             labelInfo.Text = percent + "%";
-            labelInfo.Refresh();
-            progressBar.Refresh();
+            Refresh();
         }
     }
 }

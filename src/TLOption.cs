@@ -113,10 +113,6 @@ namespace CallaRen.Tools
 
         private void buttonAdd_Click(object sender, EventArgs e)
         {
-            if (leve > 1)
-            {
-                return;
-            }
             num = (int)numericUpDownNum.Value;
             msPl = textBoxDes.Text.Length > 0 ? textBoxDes.Text : "----";
             chtype = Global.Detector[Form1.language];
@@ -135,10 +131,6 @@ namespace CallaRen.Tools
 
         private void buttonDel_Click(object sender, EventArgs e)
         {
-            if (leve == 0)
-            {
-                return;
-            }
             del = 1;
             DialogResult = DialogResult.Cancel;
         }

@@ -28,11 +28,6 @@ namespace CallaRen.Tests
             return f != null ? f.GetValue(o is Type ? null : o) : t.GetProperty(name, All).GetValue(o is Type ? null : o);
         }
 
-        public static X Get<X>(object o, string name)
-        {
-            return (X)Get(o, name);
-        }
-
         public static void Set(object o, string name, object v)
         {
             Type t = o as Type ?? o.GetType();
