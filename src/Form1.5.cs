@@ -252,12 +252,13 @@ namespace CallaRen
             get { return new DevExpress.XtraBars.BarCheckItem[] { barCheckItem1, barCheckItem2, barCheckItem3 }; }
         }
 
-        // Mono never raises SerialPort.DataReceived, so the open port is polled instead.
+        // Mono never raises SerialPort.DataReceived, so the open port is polled instead: one call a
+        // tick while bytes wait, as the event leaves bytes the handler does not read.
         private void timerPoll_Tick(object sender, EventArgs e)
         {
             try
             {
-                while (serialPort.IsOpen && serialPort.BytesToRead > 0)
+                if (serialPort.IsOpen && serialPort.BytesToRead > 0)
                 {
                     serialPort_DataReceived(serialPort, null);
                 }

@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
 
@@ -54,6 +56,29 @@ namespace CallaRen.Tests
                     string from = DateTime.Now.AddMinutes(-1).ToString("yyyy-MM-dd HH:mm:ss"), to = DateTime.Now.AddMinutes(1).ToString("yyyy-MM-dd HH:mm:ss");
                     Assert.Equal(25, f.sqlHelper.GetBH50HistoryData(from, to, 2));
                     Assert.Equal(12.3f, float.Parse(f.dLstHisData[2][0].strShow));
+                }
+                finally
+                {
+                    T.Call(f, "Form1_FormClosing", f, null);
+                    f.Dispose();
+                }
+            }
+        }
+
+        [Fact]
+        public void PollTickReturnsWhenWaitingBytesAreLeftUnread()
+        {
+            using (PtyPair pty = new PtyPair())
+            {
+                Form1 f = T.NewForm();
+                try
+                {
+                    // a late RTU reply waits in the port; nothing collects or upgrades
+                    pty.Send(new byte[] { 1, 3, 10 });
+                    Thread.Sleep(300);
+                    pty.Open(f);
+                    Assert.True(f.serialPort.BytesToRead > 0);
+                    Assert.True(Task.Run(() => T.Click(f, "timerPoll_Tick")).Wait(3000));
                 }
                 finally
                 {
