@@ -485,6 +485,7 @@ namespace CallaRen
                     Pages[i]++;
                 }
             }
+            wdgSD.Clear();
             for (int i = 0; i < Hosts.Length; i++)
             {
                 int[] wdg = new int[Hosts[i]];

@@ -213,6 +213,13 @@ namespace CallaRen
 			if (MessageBox.Show(Form1.sIsSaveUpdate[Form1.language], Form1.prompt[Form1.language], MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) == DialogResult.OK)
 			{
 				Form1.frmMain.reFlashPra();
+				// The saved settings are read back as Restore does, so the pages, chart queues and
+				// tags derived from the hosts follow the new layout.
+				while (this.treeListDS.Nodes[0].Nodes.Count > 0)
+				{
+					this.treeListDS.DeleteNode(this.treeListDS.Nodes[0].Nodes[0]);
+				}
+				Form1.frmMain.readIniFile();
 				Form1.frmMain.reFlashView();
 				Form1.frmMain.InitChartGd();
 				MessageBox.Show(Form1.sUpdateSuccess[Form1.language], Form1.prompt[Form1.language]);

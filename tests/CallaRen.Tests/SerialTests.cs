@@ -9,7 +9,7 @@ namespace CallaRen.Tests
 {
     public class SerialTests
     {
-        static byte[] Modbus(byte[] frame)
+        internal static byte[] Modbus(byte[] frame)
         {
             ushort crc = new CRC().GetCRC(frame, frame.Length);
             return frame.Concat(new[] { (byte)(crc >> 8), (byte)crc }).ToArray();

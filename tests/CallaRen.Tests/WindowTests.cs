@@ -167,6 +167,24 @@ namespace CallaRen.Tests
             Assert.Equal("4", ini.IniReadValue("Host2", "chNum"));
             Assert.Equal(2, ((System.Windows.Forms.TabControl)T.Get(f, "tabControlHost")).TabPages.Count);
 
+            // RS485 polling takes the new layout with no restart: host 1 (8 channels), then host 2 (4)
+            using (PtyPair pty = new PtyPair())
+            {
+                ((ComboBox)T.Get(f, "comboSelectProduceType")).SelectedIndex = 1;
+                ComboBox com = (ComboBox)T.Get(f, "comboSelectCom");
+                com.Items.Add(pty.AppEnd);
+                com.SelectedItem = pty.AppEnd;
+                T.Click(f, "buttonStartMonitor_Click");
+                foreach (int n in new[] { 8, 4 })
+                {
+                    byte host = pty.Take(8)[0];
+                    pty.Send(SerialTests.Modbus(new byte[] { host, 3, (byte)(n * 10) }.Concat(new byte[n * 10]).ToArray()));
+                }
+                T.Pump(300);
+                T.Call(f, "Form1_FormClosing", f, null);
+                Assert.All(((List<DataCore>)T.Get(f, "dcs"))[1].dgvs.Take(4), g => Assert.Equal("0", g.Rows[0].Cells[2].Value));
+            }
+
             cfg.treeListDS.DeleteNode(cfg.treeListDS.Nodes[0].Nodes[1]);
             T.Answer(DialogResult.OK, () => T.Click(cfg, "buttonReturn_Click"));
             Assert.Equal(2, cfg.treeListDS.Nodes[0].Nodes.Count);
