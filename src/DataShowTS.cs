@@ -295,9 +295,9 @@ namespace CallaRen
                 }
             }
 
-            // Only host 0 is filled from pForm1.sps, for Form1.channelCount channels; that host
-            // must have at least that many channels.
-            for (int j = 0; j < Form1.channelCount; j++)
+            // Only host 0 is filled from pForm1.sps, for Form1.channelCount channels, and only in
+            // host mode, where that host has exactly that many channels.
+            for (int j = 0; Form1.ProduceType == 1 && j < Form1.channelCount; j++)
             {
                 hss[0].chs[j].bBeep = (byte)pForm1.sps[j].bBeep;
                 hss[0].chs[j].enable = (byte)pForm1.sps[j].enable;
@@ -381,11 +381,15 @@ namespace CallaRen
                 // hidden.
                 if (t < Hosts[cntHost])
                 {
-                    // Channel data is read from pForm1.sps by channel index t for every host.
-                    hss[cntHost].chs[t].strShow = pForm1.sps[t].strShow;
-                    hss[cntHost].chs[t].states = pForm1.sps[t].states;
-                    hss[cntHost].chs[t].sensorType = pForm1.sps[t].sensorType;
-                    hss[cntHost].chs[t].unins = pForm1.sps[t].unins;
+                    // In host mode pForm1.sps holds the one host's channels by index t; RS485
+                    // hosts are filled per host by Form1.todoMain.
+                    if (Form1.ProduceType == 1)
+                    {
+                        hss[cntHost].chs[t].strShow = pForm1.sps[t].strShow;
+                        hss[cntHost].chs[t].states = pForm1.sps[t].states;
+                        hss[cntHost].chs[t].sensorType = pForm1.sps[t].sensorType;
+                        hss[cntHost].chs[t].unins = pForm1.sps[t].unins;
+                    }
                     dsc[i].update(hss[cntHost].chs[t], t + 1);
                     dsc[i].labelChID.Show();
                     dsc[i].labelVal.Show();

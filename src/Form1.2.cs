@@ -1067,9 +1067,9 @@ namespace CallaRen
 
             int nliv = 0;
             int cid = 1;
-            // This parses the formatted text, so a channel showing "HHHH" makes float.Parse throw.
+            // The value is taken from the reading, not its text, which is "HHHH" over range.
             // The value is stored ×10, so 12.3 becomes 123.
-            int val1 = (int)(float.Parse(sp.strShow) * 10);  // 通道值
+            int val1 = (int)(sp.show * 10);  // 通道值
 
             if (ds != null)
             {

@@ -391,6 +391,9 @@ namespace CallaRen
 
                     byte[] temp = new byte[serialPort.BytesToRead];
                     serialPort.Read(temp, 0, temp.Length);
+                    // The event can come with nothing left to read.
+                    if (temp.Length == 0)
+                        return;
                     if (temp.Length==2)
                     {
                         if (temp[0] == 0x06 && temp[1] == 0x43)
@@ -490,7 +493,7 @@ namespace CallaRen
                                 int k = j - i + 1;
                                 byte[] recvBuf = new byte[k];
                                 buffer.CopyTo(i, recvBuf, 0, k);
-                                buffer.RemoveRange(0, k);
+                                buffer.RemoveRange(0, i + k);
 
 
                                 StringBuilder stringBuilder = new StringBuilder();
@@ -631,7 +634,8 @@ namespace CallaRen
                             strSta = STA[sta, language];
                         }
 
-                        data = Convert.ToSingle(strVal);
+                        // An over-range reading ("E-01") is charted as 0, as a channel that is not live.
+                        data = val <= 9960 ? Convert.ToSingle(strVal) : 0.0;
                     }
                     else if (nliv == 1)
                     {
@@ -698,8 +702,14 @@ namespace CallaRen
 
                     if (dsts != null)
                     {
+                        // The full-screen display keeps each RS485 host's channels apart.
+                        dsts.hss[hostId - 1].chs[chIndex].strShow = strVal;
+                        dsts.hss[hostId - 1].chs[chIndex].states = sta;
+                        dsts.hss[hostId - 1].chs[chIndex].unins = Array.IndexOf(UNIN_VALUE, strUni);
 
-                        if (chIndex == 0)
+                        // sps holds the channels of a host-mode device, so it may hold fewer
+                        // entries than there are hosts.
+                        if (chIndex == 0 && hostId <= sps.Count)
                         {
                             this.Invoke(new EventHandler((b, e1) =>
                             {

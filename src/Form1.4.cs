@@ -235,9 +235,9 @@ namespace CallaRen
             Excel.Worksheet ws = (Excel.Worksheet)excelBook.Sheets[1];         //设置开机打开第一个表格
             ws.Select(true);
 
-            // Close(true) on a book marked saved and never given a file name does not create a
-            // further file.
-            excelBook.Close(true, miss, miss);                    //关闭时保存更改
+            // The copy above is the only file written; the book itself closes without saving,
+            // also when no file name was given.
+            excelBook.Close(false, miss, miss);                    //关闭时不保存更改
             Marshal.ReleaseComObject(excelBook);
             excelBook = null;
 
@@ -555,11 +555,15 @@ namespace CallaRen
         {
             if (chkFile(fn) == true)
             {
-                // dt is cleared, then the local parameter is pointed at a new table; the caller's
-                // table stays empty and the grid binds to the new one, which is null when reading
-                // failed.
+                // The rows read are merged into the caller's table, which the grid then shows;
+                // a failed read leaves the table empty and returns false.
                 dt.Clear();
-                dt = ExcelUp(fn, SheetName);
+                DataTable read = ExcelUp(fn, SheetName);
+                if (read == null)
+                {
+                    return false;
+                }
+                dt.Merge(read);
                 dgv.AutoGenerateColumns = true;
                 dgv.DataSource = dt;
                 return true;
@@ -582,14 +586,19 @@ namespace CallaRen
             if (chkFile(fn) == true)
             {
                 dt1.Clear();
-                // ExcelUp returns null on any read failure, and the loop below then throws on
-                // dt1.Rows.
+                // ExcelUp returns null on any read failure or a missing sheet; that is reported and
+                // the sensor names stay as they were.
                 dt1 = ExcelUp(fn, sn);
+                if (dt1 == null)
+                {
+                    // Shown once the device reply is handled, so the connection goes on meanwhile.
+                    BeginInvoke(new EventHandler(delegate { MessageBox.Show(fn + " [" + sn + "] 配置读取失败,请重新加载!"); }));
+                    return false;
+                }
                 TYPE_SENSOR = new string[TYPE_SENSOR_MAX][];
                 int i = 0; ;
-                // More spreadsheet rows than TYPE_SENSOR_MAX overflow the array and throw; every
-                // row needs at least three columns.
-                for (i = 0; i < dt1.Rows.Count; i++)
+                // Rows past TYPE_SENSOR_MAX are not read; every row needs at least three columns.
+                for (i = 0; i < dt1.Rows.Count && i < TYPE_SENSOR_MAX; i++)
                 {
                     TYPE_SENSOR[i] = new string[3] { dt1.Rows[i][0].ToString(), dt1.Rows[i][1].ToString(), dt1.Rows[i][2].ToString() };
                 }
@@ -622,7 +631,12 @@ namespace CallaRen
             if (chkFile(fn) == true)
             {
                 dt.Clear();
-                dt = ExcelUp(fn, SheetName);
+                DataTable read = ExcelUp(fn, SheetName);
+                if (read == null)
+                {
+                    return false;
+                }
+                dt.Merge(read);
                 return true;
             }
             else

@@ -62,7 +62,7 @@ namespace CallaRen.Tests
                 case 0: case 1: case 9: return Frame(cmd, 1);
                 case 2: return Frame(2, new byte[] { 3, (byte)Channels }.Concat(Encoding.ASCII.GetBytes(Model.PadRight(10, '\0'))).ToArray());
                 case 3: return Frame(3, Param(ch, ch, 25, 50, 100));
-                case 5: return Silent ? null : Frame(5, Live(ch, Values[ch], Values[ch] >= 50 ? 3 : Values[ch] >= 25 ? 2 : 1, ch));
+                case 5: return Silent ? null : Frame(5, Live(ch, Values[ch], Values[ch] > 100 ? 4 : Values[ch] >= 50 ? 3 : Values[ch] >= 25 ? 2 : 1, ch));
                 case 6: return Frame(6, BitConverter.GetBytes(ch < Records.Length ? Records[ch] : 0));
                 case 7: return Frame(7, Record(ch, BitConverter.ToInt32(p, 1)));
                 case 8: Records[ch] = 0; return Frame(8, (byte)ch);

@@ -25,6 +25,13 @@ namespace CallaRen.Tests
             Assert.Equal("2026/12/13 10:20:31", his.Rows[1].Cells[5].Value);
             Assert.True(((Button)T.Get(f, "buttonStartCollect")).Enabled);
             }
+            // a model with no sheet in config.xls: reported, and the read goes on with the names it had
+            using (Device d = new Device { Model = "XYZ-1" })
+            {
+                var shown = T.Answer(DialogResult.OK, () => d.Connect(T.NewForm()));
+                Assert.Contains(shown, m => m.Contains("[XYZ-1]"));
+                Assert.Contains(d.Requests, r => r[0] == 1);
+            }
         }
 
         [Fact]
@@ -62,6 +69,16 @@ namespace CallaRen.Tests
                 Assert.NotEmpty(((System.Windows.Forms.DataVisualization.Charting.Chart)T.Get(f, "chart1")).Series[0].Points);
                 Assert.Equal(2, f.sqlHelper.GetBH4HistoryData(DateTime.Now.AddMinutes(-1).ToString("yyyy-MM-dd HH:mm:ss"), DateTime.Now.AddMinutes(1).ToString("yyyy-MM-dd HH:mm:ss")));
                 Assert.Equal("60.0", f.dLstHisData[0].Last().strShow);
+
+                d.Values[0] = 160;  // over range: shown as HHHH, still stored
+                d.Serve(() => d.Requests.Count(r => r[0] == 5) >= 12);
+                T.Click(f, "timerX_Tick");
+                f.sqlHelper.GetBH4HistoryData(DateTime.Now.AddMinutes(-1).ToString("yyyy-MM-dd HH:mm:ss"), DateTime.Now.AddMinutes(1).ToString("yyyy-MM-dd HH:mm:ss"));
+                Assert.Equal("HHHH", f.dLstHisData[0].Last().strShow);
+                d.Pty.Send(new byte[] { 0 });  // line noise before the next reply
+                d.Serve(() => d.Requests.Count(r => r[0] == 5) >= 16);
+                T.Pump(200);
+                Assert.Empty((System.Collections.Generic.List<byte>)T.Get(f, "buffer"));
 
                 d.Silent = true;
                 d.Serve(() => false, 300);

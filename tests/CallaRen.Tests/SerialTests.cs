@@ -27,6 +27,8 @@ namespace CallaRen.Tests
                 try
                 {
                     f.sqlHelper.ClearHistoryData(2);
+                    f.sps.Add(new SPraData { strShow = "9.9" });  // a host-mode device's one channel
+                    T.Click(f, "buttonScreen_Click");
                     ComboBox com = (ComboBox)T.Get(f, "comboSelectCom");
                     com.Items.Add(pty.AppEnd);
                     com.SelectedItem = pty.AppEnd;
@@ -40,8 +42,9 @@ namespace CallaRen.Tests
                         byte[] reply = { (byte)host, 3, (byte)(n * 10) };
                         for (int c = 0; c < n; c++)
                         {
-                            // value 123 with one decimal, unit ppm, live, state alarm 2 on the page's first channel
-                            reply = reply.Concat(new byte[] { 0, 123, 0, 2, 0, 2, 0, 0, 0, (byte)(c == 0 ? 3 : 1) }).ToArray();
+                            // value 123 with one decimal (host 1's first channel over range), unit ppm, live, state alarm 2 on the page's first channel
+                            byte[] val = host == 1 && c == 0 ? new byte[] { 0x27, 0x10 } : new byte[] { 0, 123 };
+                            reply = reply.Concat(val).Concat(new byte[] { 0, 2, 0, 2, 0, 0, 0, (byte)(c == 0 ? 3 : 1) }).ToArray();
                         }
                         pty.Send(Modbus(reply));
                     }
@@ -56,6 +59,13 @@ namespace CallaRen.Tests
                     string from = DateTime.Now.AddMinutes(-1).ToString("yyyy-MM-dd HH:mm:ss"), to = DateTime.Now.AddMinutes(1).ToString("yyyy-MM-dd HH:mm:ss");
                     Assert.Equal(25, f.sqlHelper.GetBH50HistoryData(from, to, 2));
                     Assert.Equal(12.3f, float.Parse(f.dLstHisData[2][0].strShow));
+                    Assert.Equal(new object[] { "E-01", "12.3" }, dcs[0].dgvs.Take(2).Select(g => g.Rows[0].Cells[2].Value).ToArray());
+
+                    // the full-screen display shows host 2 with host 2's own channels
+                    T.Set(f.dsts, "cntHost", 1);
+                    T.Set(f.dsts, "cntPage", 3);
+                    T.Click(f.dsts, "timerUpdateShow_Tick");
+                    Assert.Equal(new[] { "12.3", "12.3", "12.3" }, ((DataShowCore[])T.Get(f.dsts, "dsc")).Take(3).Select(c => c.labelVal.Text).ToArray());
                 }
                 finally
                 {
