@@ -192,6 +192,7 @@ namespace CallaRen
         string[] sStopCollect = { "停止采集", "停止採集", "Stop collecting" };
         string[] sPortFail = { "串口打开失败", "串口打開失敗", "The serial port cannot be opened" };
         public static string[] sNoData = { "没有数据", "沒有數據", "No data" };
+        public static string[] sBadSpan = { "时长须为整数分钟", "時長須為整數分鐘", "The span must be whole minutes" };
         public static string[] sHistoryCurve = { "历史曲线", "歷史曲線", "History curve" };
         public static string[] sSelectFilePath = { "请选择导出路径", "請選擇導出路徑", "Choose the export folder" };
         public static string[] sExportFail = { "导出失败", "導出失敗", "Export failed" };

@@ -121,9 +121,8 @@ namespace CallaRen
             tabControl.Tabs.Add(tabItem);
             tabControl.Controls.Add(tabControlPanel);
             tabControl.Refresh();
-            // This suspends layout of the whole form, and no ResumeLayout call follows it in this
-            // method.
-            this.SuspendLayout();
+            // Layout of the whole form resumes once the tab is in place.
+            this.ResumeLayout();
         }
         
         private void Form1DataShow_Load(object sender, EventArgs e)
@@ -254,6 +253,7 @@ namespace CallaRen
             // The shared time list and the per-sensor lists are cleared before the query so
             // readings from an earlier query are not mixed in.
             Form1.frmMain.lstHisDateTime.Clear();
+            string[] shownType = sensorType;
 
             // 界面数据 => spStartTime, spEndTime, Nums
             String spStartTime = ""; // 起始时间
@@ -268,8 +268,14 @@ namespace CallaRen
             spStartTime = dateTimePicker_time.Value.ToString("yyyy-MM-dd HH:mm:ss");
             DateTime dt = dateTimePicker_time.Value;
             // The combo box is editable, so its text is parsed here; text that is not an integer
-            // throws a FormatException.
-            dt = dt.AddMinutes(Convert.ToInt32(comboBox_format.Text));
+            // is refused.
+            int span;
+            if (!int.TryParse(comboBox_format.Text, out span))
+            {
+                MessageBox.Show(Form1.sBadSpan[Form1.language], Form1.prompt[Form1.language]);
+                return;
+            }
+            dt = dt.AddMinutes(span);
             spEndTime = dt.ToString("yyyy-MM-dd HH:mm:ss");
 
             if (Form1.ProduceType == 1)
@@ -296,9 +302,11 @@ namespace CallaRen
             }
 
             // Both stores are queried first and the empty result is checked afterwards, so with no
-            // rows the existing tabs and chart stay as they were.
+            // rows the existing tabs and chart stay as they were, with the sensor names they show.
             if (Form1.frmMain.lstHisDateTime.Count == 0)
             {
+                sensorType = shownType;
+                count = shownType == null ? 0 : shownType.Length;
                 MessageBox.Show(Form1.sNoData[Form1.language], Form1.prompt[Form1.language]);
                 return;
             }

@@ -110,11 +110,17 @@ namespace CallaRen.Tests
             Assert.Equal("13.5", grids[1].Rows[0].Cells[1].Value);
             var chart = (System.Windows.Forms.DataVisualization.Charting.Chart)T.Get(w, "chart_his");
             Assert.Single(chart.Series[0].Points);
+            w.ClientSize = new System.Drawing.Size(900, 600);
+            Assert.Equal(900, ((Control)T.Get(w, "tableLayoutPanel1")).Width);
 
             ((DateTimePicker)T.Get(w, "dateTimePicker_time")).Value = new DateTime(2026, 12, 14);
             var shown = T.Answer(DialogResult.OK, () => T.Click(w, "button_find_Click"));
             Assert.Equal(new[] { "没有数据" }, shown);
             Assert.Equal(2, tabs.Tabs.Count);
+            tabs.SelectedTabIndex = 1;
+            Assert.Equal(Form1.TYPE_SENSOR[1][0], chart.Series[0].Name);
+            ((ComboBox)T.Get(w, "comboBox_format")).Text = "1h";
+            Assert.Equal(new[] { Form1.sBadSpan[0] }, T.Answer(DialogResult.OK, () => T.Click(w, "button_find_Click")));
             w.Dispose();
             f.Dispose();
         }
