@@ -102,7 +102,7 @@ namespace CallaRen
                 HttpWebRequest hwr = (HttpWebRequest)WebRequest.Create("http://www.vendor-home.example/");
                 hwr.Method = "GET";
 
-                hwr.Timeout = 0;
+                hwr.Timeout = 5000;
                 hwr.ContentType = "text/html, application/xhtml+xml, */*";
                 HttpWebResponse hws = (HttpWebResponse)hwr.GetResponse();
                 Stream receStream = hws.GetResponseStream();
@@ -358,7 +358,7 @@ namespace CallaRen
                     }
                     ini.IniWriteValue(iniHostName + (i + 1), iniChName + (j + 1), tag);
                 }
-                dInfo[i] = lstTagT;
+                dInfo[i] = new List<string>(lstTagT);
             }
 
         }
@@ -468,7 +468,7 @@ namespace CallaRen
                     nodeCh.ImageIndex = nodeCh.SelectImageIndex = nodeCh.Level;
                 }
 
-                dInfo[i] = lstTagT;
+                dInfo[i] = new List<string>(lstTagT);
             }
             // The root's channel-count column shows the number of hosts, not channels.
             root["通道个数"] = root.Nodes.Count;
