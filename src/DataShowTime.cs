@@ -95,6 +95,10 @@ namespace CallaRen
                 labelID.Font = new Font("微软雅黑", this.Height / 4, FontStyle.Regular);
                 labelDate.Font = f;
             }
+            else
+            {
+                f.Dispose();
+            }
             if (Form1.ProduceType == 1)
             {
                 labelID.Text = Encoding.ASCII.GetString(pOWnerTS.pForm1.devType);
@@ -141,6 +145,7 @@ namespace CallaRen
             cb.Colors = cls;
             br.InterpolationColors = cb;
             g.FillRectangle(br, rectp);
+            br.Dispose();
         }
 
         private void DataShowTime_MouseClick(object sender, MouseEventArgs e)

@@ -51,6 +51,7 @@ namespace CallaRen
             cb.Colors = cls;
             br.InterpolationColors = cb;
             g.FillRectangle(br, rectp);
+            br.Dispose();
 
             StringFormat strFormat = new StringFormat();
             strFormat.Alignment = StringAlignment.Center;
@@ -60,6 +61,9 @@ namespace CallaRen
             Font f1 = new Font("微软雅黑", this.Height / 3, FontStyle.Regular);
             // Text is centred both ways inside the whole control rectangle.
             g.DrawString(strTitle, f1, brs, rectp, strFormat);
+            f1.Dispose();
+            brs.Dispose();
+            strFormat.Dispose();
         }
 
         private void DataShowTitle_Resize(object sender, EventArgs e)

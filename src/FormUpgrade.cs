@@ -142,12 +142,14 @@ namespace CallaRen
                 fileSize = fs.Length;
                 // The whole file is loaded into memory; the cast limits this to files under 2 GB.
                 allByteFile = reader.ReadBytes((int)fileSize);
+                reader.Close();
 
                 byte[] versionByte = new byte[20];
-                // The version is taken from the last 17 bytes of the file, so a file shorter than
-                // 17 bytes makes Array.Copy throw. The three unused bytes in the 20-byte buffer
+                // The version is taken from the last 17 bytes of the file; a shorter file leaves the
+                // buffer zero and is refused below. The three unused bytes in the 20-byte buffer
                 // stay zero and end up in the string.
-                Array.Copy(allByteFile, fileSize - 17, versionByte, 0, 17);
+                if (fileSize >= 17)
+                    Array.Copy(allByteFile, fileSize - 17, versionByte, 0, 17);
 
                 version = System.Text.Encoding.ASCII.GetString(versionByte);
                 // A file is accepted only if those trailing bytes contain "V".
@@ -433,9 +435,9 @@ namespace CallaRen
 
         private void button_up_start_Click(object sender, EventArgs e)
         {
-            // The updater is looked up in the current working directory, which can differ from the
-            // program's folder.
-            WinExec(Environment.CurrentDirectory + "\\BHv2AutoUpdate.exe", 1);
+            // The updater is looked up in the program's folder; the path is quoted, as it may hold
+            // spaces.
+            WinExec("\"" + Application.StartupPath + "\\BHv2AutoUpdate.exe\"", 1);
         }
 
         public void setLanguage(int language)
@@ -511,8 +513,8 @@ namespace CallaRen
                     }
                     if (portNumber.Length > 0)
                     {
-                        // isConnectCom is set before Open, so it stays true even if Open throws.
-                        // The exception is swallowed and no message is shown.
+                        // isConnectCom is set before Open and cleared again, with a message, if
+                        // Open throws.
                         Form1.isConnectCom = true;
                         Form1.frmMain.serialPort.PortName = portNumber;
                         Form1.frmMain.serialPort.BaudRate = 115200;
@@ -526,6 +528,8 @@ namespace CallaRen
                         }
                         catch
                         {
+                            Form1.isConnectCom = false;
+                            MessageBox.Show(str[Form1.language]);
                         }
                     }
                 }
