@@ -69,6 +69,8 @@ namespace CallaRen.Tests
                 }
                 finally
                 {
+                    if (f.dsts != null)
+                        T.Click(f.dsts, "buttonHide_Click");
                     T.Call(f, "Form1_FormClosing", f, null);
                     f.Dispose();
                 }
