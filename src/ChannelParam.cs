@@ -80,7 +80,7 @@ namespace CallaRen
         /// </summary>
         public bool bSetData(byte []param)
         {
-            if (param.Length >= SENSOR_TYPE_C2H4O + 4)
+            if (param.Length >= 20)
             {
                 channel = param[0];
                 bEnable = param[1];
@@ -91,8 +91,7 @@ namespace CallaRen
                 doutMask = BitConverter.ToInt16(param, 6);
                 alarm1 = BitConverter.ToSingle(param, 8);
                 alarm2 = BitConverter.ToSingle(param, 12);
-                // The offset 16 is the value of SENSOR_TYPE_C2H4O.
-                YRange = BitConverter.ToSingle(param, SENSOR_TYPE_C2H4O);
+                YRange = BitConverter.ToSingle(param, 16);
                 return true;
             }
             return false;

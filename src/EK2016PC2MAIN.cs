@@ -5,13 +5,12 @@ namespace CallaRen
     class EK2016PC2MAIN
     {
         /// <summary>
-        /// 4368 is 0x1110. E_P2M_TYPEID_COMM repeats the literal instead of using this constant, so
-        /// the two must be kept equal by hand.
+        /// 4368 is 0x1110, the typeId of frames sent to the device.
         /// </summary>
         private const int P2M_TYPEID_START = 4368; //0x1110
         public enum E_P2M_TYPEID
         {
-            E_P2M_TYPEID_COMM=0x1110,     //0x1110
+            E_P2M_TYPEID_COMM=P2M_TYPEID_START,     //0x1110
         };
         /// <summary>
         /// Values start at 0 and go into frame byte 6, so they must stay below 256.
