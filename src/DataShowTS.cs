@@ -107,15 +107,15 @@ namespace CallaRen
             // Rows start near the square root of the cell count, one less when it does not divide
             // evenly. For 32 cells: sqrt gives 5, 32 % 5 ≠ 0, so 4 rows and 8 columns; for 10
             // cells: 3 to 2 rows, then 5 columns.
-            int t1 = (int)Math.Sqrt(pageMax);
-            if (pageMax % t1 != 0)
+            int rows = (int)Math.Sqrt(pageMax);
+            if (pageMax % rows != 0)
             {
-                if (t1 > 2)
+                if (rows > 2)
                 {
-                    t1 = t1 - 1;
+                    rows = rows - 1;
                 }
             }
-            ly[0] = t1;
+            ly[0] = rows;
             ly[1] = pageMax / ly[0];
             // A partly filled last row still needs a whole column slot, so the column count rounds
             // up.
@@ -202,8 +202,8 @@ namespace CallaRen
                  
             // The clock bar fills the bottom hbot (5%) of the client area; the title bar fills the
             // top htil (10%).
-            dstim.SetBounds(0, (int)System.Convert.ToInt16(this.ClientSize.Height * (1 - hbot))
-                          , this.ClientSize.Width, (int)System.Convert.ToInt16(this.ClientSize.Height * hbot));
+            dstim.SetBounds(0, System.Convert.ToInt16(this.ClientSize.Height * (1 - hbot))
+                          , this.ClientSize.Width, System.Convert.ToInt16(this.ClientSize.Height * hbot));
             this.Controls.Add(dstim);
         }
         void gDrawTitle(Graphics g)
@@ -211,15 +211,13 @@ namespace CallaRen
             DataShowTitle dsct = new DataShowTitle();
             if (Form1.ProduceType == 1)
             {
-                string strDevTypeB = System.Text.Encoding.ASCII.GetString(pForm1.devType);
-
-                dsct.strTitle = strDevTypeB + Global.ControlSoftWareBX[Form1.language];
+                dsct.strTitle = System.Text.Encoding.ASCII.GetString(pForm1.devType) + Global.ControlSoftWareBX[Form1.language];
             }
             else
             {
                 dsct.strTitle = Global.ControlSoftWareBX[Form1.language];
             }
-            dsct.SetBounds(0, 0, this.ClientSize.Width, (int)System.Convert.ToInt16(this.ClientSize.Height * htil));
+            dsct.SetBounds(0, 0, this.ClientSize.Width, System.Convert.ToInt16(this.ClientSize.Height * htil));
             this.Controls.Add(dsct);
 
             int ih = System.Convert.ToInt16(this.ClientSize.Height * htil);
@@ -244,19 +242,19 @@ namespace CallaRen
             Rectangle rect = new Rectangle(0, 0, this.ClientSize.Width, this.ClientSize.Height);
             Rectangle rectp = new Rectangle();
             int x, y, w, h,ws,hs;
-            float ihg, iws;
+            float cellWidth, cellHeight;
             x = System.Convert.ToInt16(rect.Width * lw[1]);
             y = System.Convert.ToInt16(rect.Height * (htil + lw[0]));
             h = System.Convert.ToInt16(rect.Height * lw[0]);
             w = System.Convert.ToInt16(rect.Width * lw[1]);
             // Column width is the width left after ly[1]+1 gaps of lw[1], split evenly. At 1920
             // wide with 8 columns: 1920 × (1 − 9 × 0.0025) / 8 ≈ 234.
-            ihg = (rect.Width * (1 - (ly[1] + 1) * lw[1])) / ly[1];
+            cellWidth = (rect.Width * (1 - (ly[1] + 1) * lw[1])) / ly[1];
             // Row height is what remains after title, clock and ly[0]+1 gaps of lw[0], split
             // evenly. At 1080 high with 4 rows: 1080 × (1 − 0.15 − 0.025) / 4 ≈ 223.
-            iws = (rect.Height * (1 - htil - hbot - (ly[0] + 1) * lw[0])) / ly[0];
-            ws = System.Convert.ToInt16(ihg);
-            hs = System.Convert.ToInt16(iws);
+            cellHeight = (rect.Height * (1 - htil - hbot - (ly[0] + 1) * lw[0])) / ly[0];
+            ws = System.Convert.ToInt16(cellWidth);
+            hs = System.Convert.ToInt16(cellHeight);
             rectp.Width = ws;
             rectp.Height = hs;
             for (int i = 0; i < ly[0]; i++)
@@ -299,13 +297,13 @@ namespace CallaRen
             // host mode, where that host has exactly that many channels.
             for (int j = 0; Form1.ProduceType == 1 && j < Form1.channelCount; j++)
             {
-                hss[0].chs[j].bBeep = (byte)pForm1.sps[j].bBeep;
-                hss[0].chs[j].enable = (byte)pForm1.sps[j].enable;
-                hss[0].chs[j].update = (byte)pForm1.sps[j].update;
-                hss[0].chs[j].show = (float)pForm1.sps[j].show;
-                hss[0].chs[j].doutMask = (int)pForm1.sps[j].doutMask;
-                hss[0].chs[j].states = (int)pForm1.sps[j].states;
-                hss[0].chs[j].sensorType = (int)pForm1.sps[j].sensorType;
+                hss[0].chs[j].bBeep = pForm1.sps[j].bBeep;
+                hss[0].chs[j].enable = pForm1.sps[j].enable;
+                hss[0].chs[j].update = pForm1.sps[j].update;
+                hss[0].chs[j].show = pForm1.sps[j].show;
+                hss[0].chs[j].doutMask = pForm1.sps[j].doutMask;
+                hss[0].chs[j].states = pForm1.sps[j].states;
+                hss[0].chs[j].sensorType = pForm1.sps[j].sensorType;
                 hss[0].chs[j].unins = pForm1.sps[j].unins;
 
                 hss[0].chs[j].channel = pForm1.sps[j].channel;
@@ -326,15 +324,15 @@ namespace CallaRen
                 }
             }
 
-            int t1 = (int)Math.Sqrt(pageMax);
-            if (pageMax % t1 != 0)
+            int rows = (int)Math.Sqrt(pageMax);
+            if (pageMax % rows != 0)
             {
-                if (t1 > 2)
+                if (rows > 2)
                 {
-                    t1 = t1 - 1;
+                    rows = rows - 1;
                 }
             }
-            ly[0] = t1;
+            ly[0] = rows;
             ly[1] = pageMax / ly[0];
             if (pageMax % ly[0] != 0)
             {
@@ -347,7 +345,7 @@ namespace CallaRen
         /// </summary>
         private void timerUpdateShow_Tick(object sender, EventArgs e)
         {
-            int s = ly[0] * ly[1];
+            int cellCount = ly[0] * ly[1];
             if (playing == true)
             {
                 pageBkFlg = false;
@@ -374,23 +372,23 @@ namespace CallaRen
                 }
             }
 
-            for (int i = 0; i < s; i++)
+            for (int i = 0; i < cellCount; i++)
             {
-                int t = cntPage * s + i;
+                int chIndex = cntPage * cellCount + i;
                 // Cells beyond the host's channel count on its last page have their contents
                 // hidden.
-                if (t < Hosts[cntHost])
+                if (chIndex < Hosts[cntHost])
                 {
-                    // In host mode pForm1.sps holds the one host's channels by index t; RS485
+                    // In host mode pForm1.sps holds the one host's channels by index chIndex; RS485
                     // hosts are filled per host by Form1.todoMain.
                     if (Form1.ProduceType == 1)
                     {
-                        hss[cntHost].chs[t].strShow = pForm1.sps[t].strShow;
-                        hss[cntHost].chs[t].states = pForm1.sps[t].states;
-                        hss[cntHost].chs[t].sensorType = pForm1.sps[t].sensorType;
-                        hss[cntHost].chs[t].unins = pForm1.sps[t].unins;
+                        hss[cntHost].chs[chIndex].strShow = pForm1.sps[chIndex].strShow;
+                        hss[cntHost].chs[chIndex].states = pForm1.sps[chIndex].states;
+                        hss[cntHost].chs[chIndex].sensorType = pForm1.sps[chIndex].sensorType;
+                        hss[cntHost].chs[chIndex].unins = pForm1.sps[chIndex].unins;
                     }
-                    dsc[i].update(hss[cntHost].chs[t], t + 1);
+                    dsc[i].update(hss[cntHost].chs[chIndex], chIndex + 1);
                     dsc[i].labelChID.Show();
                     dsc[i].labelVal.Show();
                     dsc[i].labelAdd.Show();
