@@ -55,11 +55,10 @@ namespace CallaRen
 		{
 			this.InitializeComponent();
 			// The designed size is captured before any resize so later ratios are relative to it.
-			this.X = (float)base.Width;
-			this.Y = (float)base.Height;
+			this.X = base.Width;
+			this.Y = base.Height;
 			this.setTag(this);
-			string text = "";
-			MultiLanguage.LoadLanguage(this, out text);
+			MultiLanguage.LoadLanguage(this, out string errInfo);
 			this.SetLanguage(Form1.language);
 		}
 
@@ -86,19 +85,19 @@ namespace CallaRen
 		{
 			foreach (Control control in cons.Controls)
 			{
-				string[] array = control.Tag.ToString().Split(new char[]
+				string[] parts = control.Tag.ToString().Split(new char[]
 				{
 					':'
 				});
-				float num = Convert.ToSingle(array[0]) * newx;
-				control.Width = (int)num;
-				num = Convert.ToSingle(array[1]) * newy;
-				control.Height = (int)num;
-				num = Convert.ToSingle(array[2]) * newx;
-				control.Left = (int)num;
-				num = Convert.ToSingle(array[3]) * newy;
-				control.Top = (int)num;
-				float size = Convert.ToSingle(array[4]) * newy;
+				float scaled = Convert.ToSingle(parts[0]) * newx;
+				control.Width = (int)scaled;
+				scaled = Convert.ToSingle(parts[1]) * newy;
+				control.Height = (int)scaled;
+				scaled = Convert.ToSingle(parts[2]) * newx;
+				control.Left = (int)scaled;
+				scaled = Convert.ToSingle(parts[3]) * newy;
+				control.Top = (int)scaled;
+				float size = Convert.ToSingle(parts[4]) * newy;
 				control.Font = new Font(control.Font.Name, size, control.Font.Style, control.Font.Unit);
 				if (control.Controls.Count > 0)
 				{
@@ -120,55 +119,51 @@ namespace CallaRen
 					{
 						return;
 					}
-					TLOption tLOption = new TLOption();
-					tLOption.Text = "[ " + focusedNode.GetDisplayText(0) + " ]";
-					tLOption.leve = level;
-					if (tLOption.ShowDialog() == DialogResult.OK)
+					TLOption optionDialog = new TLOption();
+					optionDialog.Text = "[ " + focusedNode.GetDisplayText(0) + " ]";
+					optionDialog.leve = level;
+					if (optionDialog.ShowDialog() == DialogResult.OK)
 					{
-						for (int i = 0; i < tLOption.num; i++)
+						for (int i = 0; i < optionDialog.num; i++)
 						{
 							// The child name uses the count after the add, so numbering continues
 							// from existing siblings: with two units present, the next three
 							// become type+3, type+4, type+5.
-							TreeListNode treeListNode = focusedNode.Nodes.Add(new object[0]);
-							int count = focusedNode.Nodes.Count;
-							string str = tLOption.type + count;
-							treeListNode["类型"] = str;
-							treeListNode["起始通道"] = 1;
-							treeListNode["通道个数"] = tLOption.chnum;
-							treeListNode["使能"] = 1;
-							treeListNode["传感器类型"] = "----";
-							treeListNode["单位"] = "----";
-							treeListNode["精度"] = "----";
-							treeListNode["状态"] = "----";
-							treeListNode["时间"] = "----";
-							treeListNode["描述"] = tLOption.msPl;
+							TreeListNode childNode = focusedNode.Nodes.Add(new object[0]);
+							childNode["类型"] = optionDialog.type + focusedNode.Nodes.Count;
+							childNode["起始通道"] = 1;
+							childNode["通道个数"] = optionDialog.chnum;
+							childNode["使能"] = 1;
+							childNode["传感器类型"] = "----";
+							childNode["单位"] = "----";
+							childNode["精度"] = "----";
+							childNode["状态"] = "----";
+							childNode["时间"] = "----";
+							childNode["描述"] = optionDialog.msPl;
 							// The image index equals the node level, matching the image list
 							// order: root, host unit, probe.
-							treeListNode.ImageIndex = (treeListNode.SelectImageIndex = treeListNode.Level);
-							for (int j = 0; j < tLOption.chnum; j++)
+							childNode.ImageIndex = (childNode.SelectImageIndex = childNode.Level);
+							for (int j = 0; j < optionDialog.chnum; j++)
 							{
-								TreeListNode treeListNode2 = treeListNode.Nodes.Add(new object[0]);
-								int count2 = treeListNode.Nodes.Count;
-								string str2 = tLOption.chtype + count2;
-								treeListNode2["类型"] = str2;
-								treeListNode2["起始通道"] = 1;
-								treeListNode2["通道个数"] = "----";
-								treeListNode2["使能"] = 1;
-								treeListNode2["传感器类型"] = "----";
-								treeListNode2["单位"] = "----";
-								treeListNode2["精度"] = "----";
-								treeListNode2["状态"] = "----";
-								treeListNode2["时间"] = "----";
-								treeListNode2["描述"] = tLOption.msPl;
-								treeListNode2.ImageIndex = (treeListNode2.SelectImageIndex = treeListNode2.Level);
+								TreeListNode channelNode = childNode.Nodes.Add(new object[0]);
+								channelNode["类型"] = optionDialog.chtype + childNode.Nodes.Count;
+								channelNode["起始通道"] = 1;
+								channelNode["通道个数"] = "----";
+								channelNode["使能"] = 1;
+								channelNode["传感器类型"] = "----";
+								channelNode["单位"] = "----";
+								channelNode["精度"] = "----";
+								channelNode["状态"] = "----";
+								channelNode["时间"] = "----";
+								channelNode["描述"] = optionDialog.msPl;
+								channelNode.ImageIndex = (channelNode.SelectImageIndex = channelNode.Level);
 							}
 						}
 						// The focused node's channel-count cell is overwritten with its child
 						// count after adding, replacing any earlier value.
 						focusedNode["通道个数"] = focusedNode.Nodes.Count;
 					}
-					else if (tLOption.del == 1)
+					else if (optionDialog.del == 1)
 					{
 						this.treeListDS.DeleteNode(focusedNode);
 					}
@@ -177,15 +172,15 @@ namespace CallaRen
 				{
 					// With an empty tree, a right-click only seeds a single root captioned by the
 					// software name for the current language.
-					TreeListNode treeListNode3 = this.treeListDS.Nodes.Add(new object[0]);
-					treeListNode3["类型"] = Global.SoftWare[Form1.language];
-					treeListNode3.ImageIndex = (treeListNode3.SelectImageIndex = treeListNode3.Level);
+					TreeListNode seededRoot = this.treeListDS.Nodes.Add(new object[0]);
+					seededRoot["类型"] = Global.SoftWare[Form1.language];
+					seededRoot.ImageIndex = (seededRoot.SelectImageIndex = seededRoot.Level);
 				}
 				// After any add, delete or seeding of a root, the root's channel-count cell is
 				// recomputed from its direct children, so it always shows how many host units
 				// exist.
-				TreeListNode treeListNode4 = this.treeListDS.Nodes[0];
-				treeListNode4["通道个数"] = treeListNode4.Nodes.Count;
+				TreeListNode rootNode = this.treeListDS.Nodes[0];
+				rootNode["通道个数"] = rootNode.Nodes.Count;
 			}
 		}
 
@@ -198,8 +193,7 @@ namespace CallaRen
 				int count = this.treeListDS.Nodes[0].Nodes.Count;
 				for (int i = 0; i < count; i++)
 				{
-					TreeListNode node = this.treeListDS.Nodes[0].Nodes[0];
-					this.treeListDS.DeleteNode(node);
+					this.treeListDS.DeleteNode(this.treeListDS.Nodes[0].Nodes[0]);
 				}
 				// The tree is emptied before the settings are read back, so restored nodes are not
 				// appended to stale ones.
@@ -238,8 +232,8 @@ namespace CallaRen
 		private void FormDeviceConfig_Resize(object sender, EventArgs e)
 		{
 			// The ratios are computed but not applied to the controls.
-			float num = (float)base.Width / this.X;
-			float num2 = (float)base.Height / this.Y;
+			float ratioX = base.Width / this.X;
+			float ratioY = base.Height / this.Y;
 		}
 
 		private void FormDeviceConfig_Load(object sender, EventArgs e)
