@@ -31,8 +31,7 @@ namespace CallaRen
             InitializeComponent();
             textBox_curv.Text = Form1.P_version;
             label_updatePro.BackColor = Color.Transparent;
-            string abc="";
-            MultiLanguage.LoadLanguage(this , out abc);
+            MultiLanguage.LoadLanguage(this , out string errInfo);
             setLanguage(Form1.language);
         }
 
@@ -53,8 +52,7 @@ namespace CallaRen
             byte[] dataPackage = new byte[128];
             byte[] fileNameByte = System.Text.Encoding.Default.GetBytes(fileName);
             byte[] fileVersionByte = System.Text.Encoding.Default.GetBytes(version);
-            string str = fileSize.ToString();
-            byte[] fileSizeByte = System.Text.Encoding.Default.GetBytes(str);
+            byte[] fileSizeByte = System.Text.Encoding.Default.GetBytes(fileSize.ToString());
 
             // 0x01 marks a 128-byte packet; block number 0 with complement FFFF identifies this as
             // the file information packet.
@@ -118,13 +116,13 @@ namespace CallaRen
 
         private void button_fileSelect_Click(object sender, EventArgs e)
         {
-            string[] str ={ "请选择升级文件","請選擇升級文件","Please select an upgrade file" };
-            string[] str1 = { "升级文件选择错误", "升級文件選擇錯誤", "Upgrade file selection error"};
+            string[] selectTitle ={ "请选择升级文件","請選擇升級文件","Please select an upgrade file" };
+            string[] selectError = { "升级文件选择错误", "升級文件選擇錯誤", "Upgrade file selection error"};
             OpenFileDialog openFileDialog = new OpenFileDialog();
             openFileDialog.Filter = "bin files (*.bin)|*.bin";
             openFileDialog.FilterIndex = 1;
             openFileDialog.RestoreDirectory = true;
-            openFileDialog.Title = str[Form1.language];
+            openFileDialog.Title = selectTitle[Form1.language];
             if (openFileDialog.ShowDialog() == DialogResult.OK)
             {
                 textBox_fileName.Text = openFileDialog.FileName;
@@ -155,7 +153,7 @@ namespace CallaRen
                 // A file is accepted only if those trailing bytes contain "V".
                 if (version.Contains("V") == false)
                 {
-                    MessageBox.Show(str1[Form1.language]);
+                    MessageBox.Show(selectError[Form1.language]);
                     fileSize = 0;
                     fileName = "";
                     if (fs != null)
@@ -170,17 +168,17 @@ namespace CallaRen
                     return;
                 }
                 // Everything after the first "V" up to the next "V" is shown with a leading "V".
-                string[] temStr = version.Split('V');
-                textBox_newv.Text = "V" + temStr[1]; 
+                string[] versionParts = version.Split('V');
+                textBox_newv.Text = "V" + versionParts[1]; 
 
             }
         }
 
         private void button_stop_Click(object sender, EventArgs e)
         {
-            string[] str ={ "确定要停止更新软件版本吗？","確定要停止更新軟件版本嗎？", "Are you sure you want to stop updating the software version?"};
-            string[] str1 = { "停止更新成功", "更新失敗", "Stop the update successfully" };
-            if (MessageBox.Show(str[Form1.language], Form1.prompt[Form1.language], MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.OK)
+            string[] confirmText ={ "确定要停止更新软件版本吗？","確定要停止更新軟件版本嗎？", "Are you sure you want to stop updating the software version?"};
+            string[] stoppedText = { "停止更新成功", "更新失敗", "Stop the update successfully" };
+            if (MessageBox.Show(confirmText[Form1.language], Form1.prompt[Form1.language], MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.OK)
             {
                 StopTimer();
 
@@ -195,7 +193,7 @@ namespace CallaRen
                 Form1.frmMain.isStartUpdateLowerSoft = false;
 
                 button_start.Enabled = true;
-                MessageBox.Show(str1[Form1.language], Form1.prompt[Form1.language]);
+                MessageBox.Show(stoppedText[Form1.language], Form1.prompt[Form1.language]);
 
             }
         }
@@ -322,8 +320,8 @@ namespace CallaRen
                         IniFiles iniFiles = new IniFiles(Form1.frmMain.configFile);
                         iniFiles.IniWriteValue("Main" , "VERSION", Form1.P_version);
                     }));
-                    string[] str = { "更新完成", "更新完成", "Update has success" };
-                    MessageBox.Show(str[Form1.language], Form1.prompt[Form1.language]);
+                    string[] doneText = { "更新完成", "更新完成", "Update has success" };
+                    MessageBox.Show(doneText[Form1.language], Form1.prompt[Form1.language]);
                     button_start.Enabled = true;
                     return;
                 }
@@ -332,9 +330,7 @@ namespace CallaRen
                 // arrived.
                 if (curPackage <= allPackage)
                 {
-                    byte[] sendDataPackage = null;
-
-                    sendDataPackage = new byte[1031];
+                    byte[] sendDataPackage = new byte[1031];
                     byte[] dataPackage = Enumerable.Repeat((byte)0x1A, 1024).ToArray();
                     if (curPackage == allPackage)
                     {
@@ -391,8 +387,8 @@ namespace CallaRen
                 else
                 {
                     StopTimer();
-                    string[] str = { "更新失败", "更新失敗", "Update has failed" };
-                    MessageBox.Show(str[Form1.language], Form1.prompt[Form1.language]);
+                    string[] failedText = { "更新失败", "更新失敗", "Update has failed" };
+                    MessageBox.Show(failedText[Form1.language], Form1.prompt[Form1.language]);
                 }
             }
         }
@@ -425,11 +421,11 @@ namespace CallaRen
 
         private void FormUpgrade_FormClosing(object sender, FormClosingEventArgs e)
         {
-            string[] str ={ "等待更新完成" , "等待更新完成", "Wait for the updates to complete" };
+            string[] waitText ={ "等待更新完成" , "等待更新完成", "Wait for the updates to complete" };
             // This only warns the user. It does not cancel the close.
             if (Form1.frmMain.isStartUpdateLowerSoft == true)
             {
-                MessageBox.Show(str[Form1.language], Form1.prompt[Form1.language]);
+                MessageBox.Show(waitText[Form1.language], Form1.prompt[Form1.language]);
             }
         }
 
@@ -464,21 +460,21 @@ namespace CallaRen
 
         private void button_com_Click(object sender, EventArgs e)
         {
-            string[] str ={ "请检查串口！", "請檢查串口！" , "Please check the serial port!"};
-            string[] str1 = { "打开成功！", "打開成功！", "Open successfully!" };
-            string[] str2 = { "打开串口！", "打開串口！", "Open the serial port!"};
-            string[] str3 = { "关闭串口！", "關閉串口！", "Close the serial port!"};
+            string[] checkPortText ={ "请检查串口！", "請檢查串口！" , "Please check the serial port!"};
+            string[] openedText = { "打开成功！", "打開成功！", "Open successfully!" };
+            string[] openPortText = { "打开串口！", "打開串口！", "Open the serial port!"};
+            string[] closePortText = { "关闭串口！", "關閉串口！", "Close the serial port!"};
             // Form1.isConnectCom drives the toggle, not serialPort.IsOpen.
             if (Form1.isConnectCom == true)
             {
-                button_com.Text = str2[Form1.language];
+                button_com.Text = openPortText[Form1.language];
                 try
                 {
                     Form1.frmMain.serialPort.Close();
                 }
                 catch
                 {
-                    MessageBox.Show(str[Form1.language]);
+                    MessageBox.Show(checkPortText[Form1.language]);
                 }
                 
                 Form1.isConnectCom = false;
@@ -495,7 +491,7 @@ namespace CallaRen
                     }
                     catch
                     {
-                        MessageBox.Show(str[Form1.language]);
+                        MessageBox.Show(checkPortText[Form1.language]);
                     }
                 }
                 if (Form1.frmMain.serialPort.IsOpen == false)
@@ -522,14 +518,14 @@ namespace CallaRen
                         try
                         {
                             Form1.frmMain.serialPort.Open();
-                            MessageBox.Show(str1[Form1.language]);
-                            button_com.Text = str3[Form1.language];
+                            MessageBox.Show(openedText[Form1.language]);
+                            button_com.Text = closePortText[Form1.language];
                             button_start.Enabled = true;
                         }
                         catch
                         {
                             Form1.isConnectCom = false;
-                            MessageBox.Show(str[Form1.language]);
+                            MessageBox.Show(checkPortText[Form1.language]);
                         }
                     }
                 }
