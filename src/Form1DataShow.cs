@@ -39,8 +39,7 @@ namespace CallaRen
             }
 
             dateTimePicker_time.Value = Form1.fisrtDT;
-            string errinfo;
-            MultiLanguage.LoadLanguage(this, out errinfo);
+            MultiLanguage.LoadLanguage(this, out string errinfo);
         }
 
         /// <summary>
@@ -63,7 +62,7 @@ namespace CallaRen
             colTime.HeaderText = Form1.TIME[Form1.language]; colTime.Name = "colTime" + i; colTime.ReadOnly = true; colTime.Width = 200; colTime.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
 
             DevComponents.DotNetBar.Controls.DataGridViewX dataCh = new DevComponents.DotNetBar.Controls.DataGridViewX();
-            DataGridViewCellStyle dataGridViewCellStyle2 = new DataGridViewCellStyle();
+            DataGridViewCellStyle cellStyle = new DataGridViewCellStyle();
             dgv[i] = dataCh;
 
             // dataCh
@@ -76,14 +75,14 @@ namespace CallaRen
             colunit,
             colState,
             colTime});
-            dataGridViewCellStyle2.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
-            dataGridViewCellStyle2.BackColor = System.Drawing.SystemColors.Window;
-            dataGridViewCellStyle2.Font = new System.Drawing.Font("微软雅黑", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World);
-            dataGridViewCellStyle2.ForeColor = System.Drawing.SystemColors.ControlText;
-            dataGridViewCellStyle2.SelectionBackColor = System.Drawing.SystemColors.Highlight;
-            dataGridViewCellStyle2.SelectionForeColor = System.Drawing.SystemColors.ControlText;
-            dataGridViewCellStyle2.WrapMode = System.Windows.Forms.DataGridViewTriState.False;
-            dataCh.DefaultCellStyle = dataGridViewCellStyle2;
+            cellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
+            cellStyle.BackColor = System.Drawing.SystemColors.Window;
+            cellStyle.Font = new System.Drawing.Font("微软雅黑", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World);
+            cellStyle.ForeColor = System.Drawing.SystemColors.ControlText;
+            cellStyle.SelectionBackColor = System.Drawing.SystemColors.Highlight;
+            cellStyle.SelectionForeColor = System.Drawing.SystemColors.ControlText;
+            cellStyle.WrapMode = System.Windows.Forms.DataGridViewTriState.False;
+            dataCh.DefaultCellStyle = cellStyle;
             dataCh.Dock = System.Windows.Forms.DockStyle.Fill;
             
             dataCh.GridColor = System.Drawing.Color.FromArgb(((int)(((byte)(208)))), ((int)(((byte)(215)))), ((int)(((byte)(229)))));
@@ -242,8 +241,7 @@ namespace CallaRen
             {
                 // The time entries are converted before plotting because the X axis was set up for
                 // DateTime values.
-                DateTime aa = Convert.ToDateTime(Form1.frmMain.lstHisDateTime[i]);
-                chart_his.Series[0].Points.AddXY(aa, Form1.frmMain.dLstHisData[select][i].strShow);
+                chart_his.Series[0].Points.AddXY(Convert.ToDateTime(Form1.frmMain.lstHisDateTime[i]), Form1.frmMain.dLstHisData[select][i].strShow);
             }
         }
 
@@ -269,8 +267,7 @@ namespace CallaRen
             DateTime dt = dateTimePicker_time.Value;
             // The combo box is editable, so its text is parsed here; text that is not an integer
             // is refused.
-            int span;
-            if (!int.TryParse(comboBox_format.Text, out span))
+            if (!int.TryParse(comboBox_format.Text, out int span))
             {
                 MessageBox.Show(Form1.sBadSpan[Form1.language], Form1.prompt[Form1.language]);
                 return;
