@@ -35,11 +35,11 @@ namespace CallaRen
         /// <summary>
         /// 初始化界面
         /// </summary>
-        public DataCore(int n)
+        public DataCore(int channelCount)
         {
             // chNum must be set, and InitializeComponent must create tabControlCh, before iniPra
             // builds the tabs.
-            chNum = n;
+            chNum = channelCount;
             InitializeComponent();
             this.Load += new System.EventHandler(this.DataCore_Load);
             iniPra();
@@ -49,8 +49,8 @@ namespace CallaRen
         /// <summary>
         /// 切换语言
         /// </summary>
-        /// <param name="p"></param>
-        public void changeLaun(int p)
+        /// <param name="language"></param>
+        public void changeLaun(int language)
         {
             // Here 0 means Chinese and any other value English. iniPra below switches to English
             // only when Form1.language is 2.
@@ -58,7 +58,7 @@ namespace CallaRen
             {
                 for (int i = 0; i < dgv.Columns.Count; i++)
                 {
-                    if (p == 0)
+                    if (language == 0)
                     {
                         dgv.Columns[i].Name = colText[i];
                     }
@@ -75,7 +75,7 @@ namespace CallaRen
                 // The last tab is always the alarm record, as built by iniPra.
                 if (i == tbs.Count - 1)
                 {
-                    if (p == 0)
+                    if (language == 0)
                     {
                         tbs[i].Text = "报警记录";
                     }
@@ -84,7 +84,7 @@ namespace CallaRen
                         tbs[i].Text = "AlarmRecord";
                     }
                 }
-                else if (p == 0)
+                else if (language == 0)
                 {
                     tbs[i].Text = "通道" + (i + 1).ToString();
                 }
@@ -118,29 +118,29 @@ namespace CallaRen
 
                 for (int j = 0; j < colText.Length; j++)
                 {
-                    DataGridViewTextBoxColumn c = new DataGridViewTextBoxColumn();
+                    DataGridViewTextBoxColumn column = new DataGridViewTextBoxColumn();
                     if (Form1.language == 2)
                     {
-                        c.Name = colTextEn[j];
+                        column.Name = colTextEn[j];
                     }
                     else
                     {
-                        c.Name = colText[j];
+                        column.Name = colText[j];
                     }
-                    c.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+                    column.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
                     // The time column gets weight 20 against 10 for the others, so out of a total
                     // of 70 it takes about 29% of the width.
                     if (j >= colText.Length - 1)
                     {
-                        c.FillWeight = 20;
+                        column.FillWeight = 20;
                     }
                     else
                     {
-                        c.FillWeight = 10;
+                        column.FillWeight = 10;
                     }
 
 
-                    dgv.Columns.Add(c);
+                    dgv.Columns.Add(column);
                 }
                 // TabPages[i] is the tab just added, because InitializeComponent adds no pages.
                 tabControlCh.TabPages[i].Controls.Add(dgv);
