@@ -252,8 +252,7 @@ namespace CallaRen
             // 00.
             byte[] data = new byte[5];
             data[0] = channelRead;
-            byte[] bt = BitConverter.GetBytes(dataRead);
-            Array.Copy(bt, 0, data, 1, 4);
+            Array.Copy(BitConverter.GetBytes(dataRead), 0, data, 1, 4);
             byte[] cmd = cek.makePocket(0x1110, 7, data);
             writeData(cmd);
         }
@@ -286,8 +285,7 @@ namespace CallaRen
             // DEV_TYPE_LENGTH, not a fixed code.
             byte[] data = new byte[5];
             data[0] = channelRead;
-            byte[] bt = BitConverter.GetBytes(dataRead);
-            Array.Copy(bt, 0, data, 1, 4);
+            Array.Copy(BitConverter.GetBytes(dataRead), 0, data, 1, 4);
             byte[] cmd = cek.makePocket(0x1110, DEV_TYPE_LENGTH, data);
             writeData(cmd);
         }
@@ -474,8 +472,7 @@ namespace CallaRen
                 // here without being resized.
                 for (int i = 0; i < channelCount; i++)
                 {
-                    List<SPraHisData> dLst = new List<SPraHisData>();
-                    dLstHisData[i] = dLst;
+                    dLstHisData[i] = new List<SPraHisData>();
                 }
                 // The model name is taken as ASCII from offset 2. Substring tests pick out the
                 // models whose "HHHH" overrange state code is 6 instead of 4.
@@ -499,8 +496,7 @@ namespace CallaRen
                 {
                     isOtherModel = false;
                 }
-                string strPathName = pathApp + "config.xls" ;
-                LoadConfigFromExcel(strPathName, getName(tempProType));
+                LoadConfigFromExcel(pathApp + "config.xls", getName(tempProType));
                 P_channelCount = channelCount.ToString();
                 P_type = tempProType;
                 this.Invoke(new EventHandler(delegate
@@ -514,8 +510,7 @@ namespace CallaRen
                 sps.Clear();
                 for (int i = 0; i < channelCount; i++)
                 {
-                    SPraData sp = new SPraData();
-                    sps.Add(sp);
+                    sps.Add(new SPraData());
                 }
                 praX = new string[channelCount][];
                 for(int j=0;j<channelCount;j++)
@@ -534,8 +529,7 @@ namespace CallaRen
         private bool bOnCommAckSetBeep(Byte[] param)
         {
             // param must have at least one byte. An empty reply throws here.
-            byte iBeep = param[0];
-            m_bBeep = iBeep;
+            m_bBeep = param[0];
             return true;
         }
 
@@ -556,19 +550,19 @@ namespace CallaRen
                 // A valid reply resets the missed-poll counter that timerX_Tick uses to detect a
                 // lost device.
                 iSendTimes = 0;
-                byte iCh = (byte)param[0x0];
-                byte iEnable = (byte)param[0x01];
-                byte iUpdate = (byte)param[0x02];
-                Single iShow = (Single)BitConverter.ToSingle(param, 0x03);
+                byte iCh = param[0x0];
+                byte iEnable = param[0x01];
+                byte iUpdate = param[0x02];
+                Single iShow = BitConverter.ToSingle(param, 0x03);
                
                 // iDoutMask is the number of decimals to show. A value of 2 with iShow 12.345
                 // gives "12.35". Values outside 0 to 6 fall back to no decimals.
-                int iDoutMask = ((int)(BitConverter.ToInt16(param, 0x07)));
-                int iStates = ((int)(BitConverter.ToInt16(param, 0x09)));
-                int iSensorType = ((int)(BitConverter.ToInt16(param, 0x0b)));
-                int iUnins = ((int)(BitConverter.ToInt16(param, 0x0d)));
-                Single iRange = (Single)BitConverter.ToSingle(param, 0x0f);
-                byte bBeep = (byte)param[0x13];
+                int iDoutMask = BitConverter.ToInt16(param, 0x07);
+                int iStates = BitConverter.ToInt16(param, 0x09);
+                int iSensorType = BitConverter.ToInt16(param, 0x0b);
+                int iUnins = BitConverter.ToInt16(param, 0x0d);
+                Single iRange = BitConverter.ToSingle(param, 0x0f);
+                byte bBeep = param[0x13];
                 m_bBeep = bBeep;
                 // A channel number at or past channelCount is ignored, so sps[iCh] cannot go out
                 // of range.
@@ -636,9 +630,9 @@ namespace CallaRen
                     if (isCollect)
                     {
                         SPraData sp = sps[iCh];
-                        sp.channel = (byte)iCh;
-                        sp.enable = (byte)iEnable;
-                        sp.update = (byte)iUpdate;
+                        sp.channel = iCh;
+                        sp.enable = iEnable;
+                        sp.update = iUpdate;
                         sp.show = iShow;
 
                         sp.doutMask = iDoutMask;
@@ -900,8 +894,7 @@ namespace CallaRen
                         datetimeQueueGd.Dequeue();
                     }
                     
-                    DateTime _t = DateTime.Now;
-                    datetimeQueueGd.Enqueue(_t);
+                    datetimeQueueGd.Enqueue(DateTime.Now);
                     try
                     {
                         UpdateQueueValueGD(curHostId);
@@ -954,8 +947,7 @@ namespace CallaRen
             data1[4] = (byte)(readLen >> 8);
             data1[5] = (byte)(readLen & 0xff);
             CRC tcrc = new CRC();
-            ushort crc;
-            crc = tcrc.GetCRC(data1, cmdLen - 2);
+            ushort crc = tcrc.GetCRC(data1, cmdLen - 2);
             data1[6] = (byte)(crc >> 8);
             data1[7] = (byte)(crc & 0xff);
             if (serialPort.IsOpen)
@@ -1104,13 +1096,13 @@ namespace CallaRen
                     {
                         Int32 tCount = BitConverter.ToInt32(param, 0x01);
                         UInt16 chValue = BitConverter.ToUInt16(param, 0x05);
-                        byte states = (byte)param[7];
-                        byte year = (byte)param[8];
-                        byte mouth = (byte)param[9];
-                        byte day = (byte)param[10];
-                        byte hour = (byte)param[11];
-                        byte minute = (byte)param[12];
-                        byte sencond = (byte)param[13];
+                        byte states = param[7];
+                        byte year = param[8];
+                        byte mouth = param[9];
+                        byte day = param[10];
+                        byte hour = param[11];
+                        byte minute = param[12];
+                        byte sencond = param[13];
                         int index = 0;
                         // The row is added on the UI thread, and its index is read afterwards on
                         // this thread. Invoke blocks until the delegate has run, so the index is
