@@ -17,7 +17,7 @@ namespace CallaRen
         /// <summary>
         /// 根据页面选择的通道数创建数传界面控件
         /// </summary>
-        private void addTabSingle(DevComponents.DotNetBar.TabControl tabControl,out DataGridView dgv, string item, int i)
+        private void addTabSingle(DevComponents.DotNetBar.TabControl tabControl,out DataGridView grid, string tabText, int i)
         {
 
             DataGridViewTextBoxColumn colIndex = new DataGridViewTextBoxColumn();
@@ -76,7 +76,7 @@ namespace CallaRen
             // dataCh
             // 
             DataGridViewX dataChIns = new DataGridViewX();
-            dgv = dataChIns;
+            grid = dataChIns;
             dataChIns.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             dataChIns.Columns.AddRange(new DataGridViewColumn[] {
                 colIndex,
@@ -85,15 +85,15 @@ namespace CallaRen
                 colState,
                 colType,
                 colTime});
-            DataGridViewCellStyle dataGridViewCellStyle12 = new DataGridViewCellStyle();
-            dataGridViewCellStyle12.Alignment = DataGridViewContentAlignment.MiddleLeft;
-            dataGridViewCellStyle12.BackColor = System.Drawing.SystemColors.Window;
-            dataGridViewCellStyle12.Font = new System.Drawing.Font("微软雅黑", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World);
-            dataGridViewCellStyle12.ForeColor = System.Drawing.SystemColors.ControlText;
-            dataGridViewCellStyle12.SelectionBackColor = System.Drawing.SystemColors.Highlight;
-            dataGridViewCellStyle12.SelectionForeColor = System.Drawing.SystemColors.ControlText;
-            dataGridViewCellStyle12.WrapMode = DataGridViewTriState.False;
-            dataChIns.DefaultCellStyle = dataGridViewCellStyle12;
+            DataGridViewCellStyle cellStyle = new DataGridViewCellStyle();
+            cellStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
+            cellStyle.BackColor = System.Drawing.SystemColors.Window;
+            cellStyle.Font = new System.Drawing.Font("微软雅黑", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World);
+            cellStyle.ForeColor = System.Drawing.SystemColors.ControlText;
+            cellStyle.SelectionBackColor = System.Drawing.SystemColors.Highlight;
+            cellStyle.SelectionForeColor = System.Drawing.SystemColors.ControlText;
+            cellStyle.WrapMode = DataGridViewTriState.False;
+            dataChIns.DefaultCellStyle = cellStyle;
             dataChIns.Dock = System.Windows.Forms.DockStyle.Fill;
             dataChIns.GridColor = System.Drawing.Color.FromArgb(((int)(((byte)(208)))), ((int)(((byte)(215)))), ((int)(((byte)(229)))));
             dataChIns.Location = new System.Drawing.Point(1, 1);
@@ -121,7 +121,7 @@ namespace CallaRen
             tabControlPanel.TabItem = tabItem;
             tabItem.AttachedControl = tabControlPanel;
             tabItem.Name = "tabItem" + i;
-            tabItem.Text = item;
+            tabItem.Text = tabText;
 
             tabControl.Tabs.Add(tabItem);
             tabControl.Controls.Add(tabControlPanel);
@@ -345,14 +345,14 @@ namespace CallaRen
                 // Once the last channel is read, the UI tabs are rebuilt on the UI thread.
                 // channelRead then resets to 0 for the record-count step.
                 channelRead++;
-                int cntS = 0;
+                int tabCount = 0;
                 if (channelRead >= channelCount)
                 {
                     this.Invoke(new EventHandler(delegate
                     {
                         // channelParam.Count() is the array length, so it includes disabled
                         // channels, and dgvRtH has one slot for each. Only enabled channels get a
-                        // tab, and cntS counts those tabs separately from i.
+                        // tab, and tabCount counts those tabs separately from i.
                         int hcount = channelParam.Count();                       
                         countChn = hcount;
                         tabAlarmHistory.Tabs.Clear();
@@ -390,8 +390,8 @@ namespace CallaRen
                                 cdi["colRange"] = cP.getRange();
                                 ChnInfo[i] = cdi;
 
-                                addTab(tabRuntimeHistory, dgvRtH, cP, cntS);
-                                cntS++;
+                                addTab(tabRuntimeHistory, dgvRtH, cP, tabCount);
+                                tabCount++;
                             }
                         }
                         addTabSingle(tabAlarmHistory, out dgvSingle,sDeviceHisAlarm[language], 1);
@@ -569,43 +569,43 @@ namespace CallaRen
                 if (iCh < channelCount)
                 {
 
-                    string str = "";
+                    string showText = "";
                     /*小数点的显示*/
 
                     if (iDoutMask == 0)
                     {
-                        str = string.Format("{0:F0}", iShow);
+                        showText = string.Format("{0:F0}", iShow);
                     }
                     else if (iDoutMask == 1)
                     {
                       
-                        str = string.Format("{0:F1}", iShow);
+                        showText = string.Format("{0:F1}", iShow);
 
                     }
                     else if (iDoutMask == 2)
                     {
 
-                        str = string.Format("{0:F2}", iShow);
+                        showText = string.Format("{0:F2}", iShow);
                     }
                     else if (iDoutMask == 3)
                     {
-                        str = string.Format("{0:F3}", iShow);
+                        showText = string.Format("{0:F3}", iShow);
                     }
                     else if (iDoutMask == 4)
                     {
-                        str = string.Format("{0:F4}", iShow);
+                        showText = string.Format("{0:F4}", iShow);
                     }
                     else if (iDoutMask == 5)
                     {
-                        str = string.Format("{0:F5}", iShow);
+                        showText = string.Format("{0:F5}", iShow);
                     }
                     else if (iDoutMask == 6)
                     {
-                        str = string.Format("{0:F6}", iShow);
+                        showText = string.Format("{0:F6}", iShow);
                     }
                     else
                     {
-                        str = string.Format("{0:F0}", iShow);
+                        showText = string.Format("{0:F0}", iShow);
                     }
 
                     // The overrange state code depends on the model. It is 6 for the models
@@ -615,14 +615,14 @@ namespace CallaRen
                     {
                         if(iStates==6)
                         {
-                            str = "HHHH";
+                            showText = "HHHH";
                         }
                     }
                     else
                     { 
                         if (iStates == 4)
                         {
-                            str = "HHHH";
+                            showText = "HHHH";
                         }
                     }
                     // Values are only buffered here. timerX_Tick moves them into the grids and the
@@ -641,7 +641,7 @@ namespace CallaRen
                         sp.unins = iUnins;
                         sp.range = iRange;
                         sp.bBeep = bBeep;
-                        sp.strShow = str;
+                        sp.strShow = showText;
                     }
                 }
             }
@@ -660,9 +660,9 @@ namespace CallaRen
         /// <summary>
         /// 清空数据
         /// </summary>
-        /// <param name="param2"></param>
+        /// <param name="param"></param>
         /// <returns></returns>
-        private bool bOnCommAckClearRecord(Byte[] param2)
+        private bool bOnCommAckClearRecord(Byte[] param)
         {
 
             // Clearing goes one channel at a time. Each acknowledgment clears that channel's grid
@@ -682,8 +682,8 @@ namespace CallaRen
             }
             else
             {
-                string[] str = { "数据清空成功", "數據清空成功", "Data emptying was completed successfully" };
-                MessageBox.Show(str[language]);
+                string[] doneText = { "数据清空成功", "數據清空成功", "Data emptying was completed successfully" };
+                MessageBox.Show(doneText[language]);
             }
             return false;
         }
@@ -792,8 +792,8 @@ namespace CallaRen
                     return;
                 }
                 
-                DateTime _t = DateTime.Now;
-                datetimeQueue.Enqueue(_t);
+                DateTime tickTime = DateTime.Now;
+                datetimeQueue.Enqueue(tickTime);
                 // The time queue and each value queue are kept to at most iChartNum points. The
                 // oldest point is dropped from all of them together so the chart series stay
                 // aligned.
@@ -824,7 +824,7 @@ namespace CallaRen
                             saveXdata(sp);
                             UpdateQueueValue(sp);
                         }
-                        DataBH4InSQLite(_t.ToString("yyyy-MM-dd HH:mm:ss"));
+                        DataBH4InSQLite(tickTime.ToString("yyyy-MM-dd HH:mm:ss"));
                         chart1.ChartAreas[0].AxisX.Maximum = DateTime.Now.AddSeconds(1).ToOADate();
 
                         if(AlarmOff)
@@ -937,22 +937,22 @@ namespace CallaRen
             // register count (both big-endian), then the CRC with its high byte first.
             byte cmdLen = 8;// 发送数据的长度
             int saddr = stCH * 5;
-            byte[] data1 = new byte[cmdLen];
+            byte[] frame = new byte[cmdLen];
             tb0 = (byte)(hostID + 1);
             tb1 = cmd;
-            data1[0] = tb0;
-            data1[1] = tb1;
-            data1[2] = (byte)(saddr >> 8);
-            data1[3] = (byte)(saddr & 0xff);
-            data1[4] = (byte)(readLen >> 8);
-            data1[5] = (byte)(readLen & 0xff);
+            frame[0] = tb0;
+            frame[1] = tb1;
+            frame[2] = (byte)(saddr >> 8);
+            frame[3] = (byte)(saddr & 0xff);
+            frame[4] = (byte)(readLen >> 8);
+            frame[5] = (byte)(readLen & 0xff);
             CRC tcrc = new CRC();
-            ushort crc = tcrc.GetCRC(data1, cmdLen - 2);
-            data1[6] = (byte)(crc >> 8);
-            data1[7] = (byte)(crc & 0xff);
+            ushort crc = tcrc.GetCRC(frame, cmdLen - 2);
+            frame[6] = (byte)(crc >> 8);
+            frame[7] = (byte)(crc & 0xff);
             if (serialPort.IsOpen)
             {
-                serialPort.Write(data1, 0, cmdLen);
+                serialPort.Write(frame, 0, cmdLen);
             }
         }
         private void saveXdata(SPraData sp)
@@ -1061,13 +1061,13 @@ namespace CallaRen
             int cid = 1;
             // The value is taken from the reading, not its text, which is "HHHH" over range.
             // The value is stored ×10, so 12.3 becomes 123.
-            int val1 = (int)(sp.show * 10);  // 通道值
+            int scaledValue = (int)(sp.show * 10);  // 通道值
 
             if (ds != null)
             {
                 // Data is written under host 1 only, and the decimal count is stored one-based.
                 ds.hss[hostID-1].chs[sp.channel].cid = cid;
-                ds.hss[hostID-1].chs[sp.channel].val = val1;
+                ds.hss[hostID-1].chs[sp.channel].val = scaledValue;
                 ds.hss[hostID-1].chs[sp.channel].dot = sp.doutMask + 1;
                 ds.hss[hostID-1].chs[sp.channel].uni = sp.unins;
                 ds.hss[hostID-1].chs[sp.channel].nliv = nliv;
@@ -1098,11 +1098,11 @@ namespace CallaRen
                         UInt16 chValue = BitConverter.ToUInt16(param, 0x05);
                         byte states = param[7];
                         byte year = param[8];
-                        byte mouth = param[9];
+                        byte month = param[9];
                         byte day = param[10];
                         byte hour = param[11];
                         byte minute = param[12];
-                        byte sencond = param[13];
+                        byte second = param[13];
                         int index = 0;
                         // The row is added on the UI thread, and its index is read afterwards on
                         // this thread. Invoke blocks until the delegate has run, so the index is
@@ -1118,9 +1118,9 @@ namespace CallaRen
                         string strShow = "";
                         // The format comes from the channel number in the payload. Unit and type
                         // come from channelRead, so the two are assumed to match.
-                        string tch = pszFormat1[channelParam[iChnIndex].doutMask];
-                        float fych = chValue / 10.0f;
-                        strShow = string.Format(tch, fych);
+                        string format = pszFormat1[channelParam[iChnIndex].doutMask];
+                        float value = chValue / 10.0f;
+                        strShow = string.Format(format, value);
                         if(isOtherModel)
                         {
                             if(states==6)
@@ -1137,7 +1137,7 @@ namespace CallaRen
                         }
                         // A year byte of 23 is shown as 2023, with a two-digit month, day and
                         // time.
-                        string time = string.Format("{0:D4}/{1:D2}/{2:D2} {3:D2}:{4:D2}:{5:D2}", year + 2000, mouth, day, hour, minute, sencond);
+                        string time = string.Format("{0:D4}/{1:D2}/{2:D2} {3:D2}:{4:D2}:{5:D2}", year + 2000, month, day, hour, minute, second);
                         this.Invoke(new EventHandler(delegate
                         {
                             if (dataCh != null)
