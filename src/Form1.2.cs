@@ -158,12 +158,12 @@ namespace CallaRen
         private void readDataDevInfor()
         {
             readState = 2;
-            // Only command 0x1110, sub-command 2, is sent here. readState 2 tells readData to
-            // resend the device-info request if it is triggered again before the reply arrives.
+            // Only the device-info request is sent here. readState 2 tells readData to resend it
+            // if it is triggered again before the reply arrives.
             CEK2016 cek = new CEK2016();
             byte[] data = new byte[1];
             data[0] = 1;
-            byte[] cmd = cek.makePocket(0x1110, 2, data);
+            byte[] cmd = cek.makePocket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_GET_DEVINFOR, data);
             writeData(cmd);
         }
         /// <summary>
@@ -178,7 +178,7 @@ namespace CallaRen
             CEK2016 cek = new CEK2016();
             byte[] data = new byte[1];
             data[0] = 1;
-            byte[] cmd = cek.makePocket(0x1110, 0, data);
+            byte[] cmd = cek.makePocket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_CONNECT, data);
             writeData(cmd);
         }
         /// <summary>
@@ -186,12 +186,12 @@ namespace CallaRen
         /// </summary>
         private void disConnect()
         {
-            // The disconnect request carries a single 0 byte under sub-command 1. The UI is reset
+            // The disconnect request carries a single 0 byte. The UI is reset
             // straight after the write, without waiting for bOnCommAckDisConnect.
             CEK2016 cek = new CEK2016();
             byte[] data = new byte[1];
             data[0] = 0;
-            byte[] cmd = cek.makePocket(0x1110, 1, data);
+            byte[] cmd = cek.makePocket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_DISCONNECT, data);
             writeData(cmd);
 
             // Control updates must run on the UI thread, because this method is also reached from
@@ -222,7 +222,7 @@ namespace CallaRen
             CEK2016 cek = new CEK2016();
             byte[] data = new byte[1];
             data[0] = channelRead;
-            byte[] cmd = cek.makePocket(0x1110, 3, data);
+            byte[] cmd = cek.makePocket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_GET_PARAM, data);
             writeData(cmd);
         }
         /// <summary>
@@ -230,13 +230,13 @@ namespace CallaRen
         /// </summary>
         private void readDataCount()
         {
-            // Sub-command 6 asks for the number of stored records on channel channelRead.
+            // GET_RECORD_NUMBER asks for the number of stored records on channel channelRead.
             // bOnCommRetRecordNumber walks through the channels in order.
             readState = 4;
             CEK2016 cek = new CEK2016();
             byte[] data = new byte[1];
             data[0] = channelRead;
-            byte[] cmd = cek.makePocket(0x1110, 6, data);
+            byte[] cmd = cek.makePocket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_GET_RECORD_NUMBER, data);
             writeData(cmd);
 
         }
@@ -253,7 +253,7 @@ namespace CallaRen
             byte[] data = new byte[5];
             data[0] = channelRead;
             Array.Copy(BitConverter.GetBytes(dataRead), 0, data, 1, 4);
-            byte[] cmd = cek.makePocket(0x1110, 7, data);
+            byte[] cmd = cek.makePocket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_GET_RECORD_DATA, data);
             writeData(cmd);
         }
         /// <summary>
@@ -269,7 +269,7 @@ namespace CallaRen
                 CEK2016 cek = new CEK2016();
                 byte[] data = new byte[1];
                 data[0] = channelRead;
-                byte[] cmd = cek.makePocket(0x1110, 5, data);
+                byte[] cmd = cek.makePocket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_GET_RUNTIME_DATA, data);
                 writeData(cmd);
             }
         }
@@ -281,12 +281,11 @@ namespace CallaRen
         {
             readState = 8;
             CEK2016 cek = new CEK2016();
-            // This payload has the same layout as readRecordData. The sub-command byte is
-            // DEV_TYPE_LENGTH, not a fixed code.
+            // This payload has the same layout as readRecordData.
             byte[] data = new byte[5];
             data[0] = channelRead;
             Array.Copy(BitConverter.GetBytes(dataRead), 0, data, 1, 4);
-            byte[] cmd = cek.makePocket(0x1110, DEV_TYPE_LENGTH, data);
+            byte[] cmd = cek.makePocket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_GET_DEV_RECORD_DATA, data);
             writeData(cmd);
         }
 
@@ -666,7 +665,7 @@ namespace CallaRen
         {
 
             // Clearing goes one channel at a time. Each acknowledgment clears that channel's grid
-            // and then sends sub-command 0x08 for the next channel.
+            // and then sends the clear request for the next channel.
             if (dgv[channelRead] != null)
             {
                 dgv[channelRead].Rows.Clear();
@@ -677,7 +676,7 @@ namespace CallaRen
                 CEK2016 cek = new CEK2016();
                 byte[] data = new byte[1];
                 data[0] = channelRead;
-                byte[] cmd = cek.makePocket(0x1110, 0x08, data);
+                byte[] cmd = cek.makePocket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_CLEAR_RECORD, data);
                 writeData(cmd);
             }
             else
@@ -880,12 +879,12 @@ namespace CallaRen
                     // 调整出能够被25整除的通道数
                     if (pcnt == Pages[hcnt] - 1)
                     {
-                        stCur = pcnt * 25;
+                        stCur = pcnt * chMax;
                         chNum = Hosts[hcnt] - stCur;
                     }
                     else if (pcnt < Pages[hcnt] - 1)
                     {
-                        stCur = pcnt * 25;
+                        stCur = pcnt * chMax;
                         chNum = chMax;
                     }
 
@@ -932,7 +931,9 @@ namespace CallaRen
             revStartCh = stCH + 1;
             revChNum = chNum;
             readLen = chNum * 5;// 计算待读物理字节
-            readByte = chNum * DEV_TYPE_LENGTH + 5;// 总物理字节=设备型号+状态字+报警等级+采样时间+通道号+数据+通道屏蔽
+            // The reply holds 5 two-byte registers (10 bytes) per channel, plus the address,
+            // function code, byte count and the 2-byte CRC.
+            readByte = chNum * 10 + 5;// 总物理字节=设备型号+状态字+报警等级+采样时间+通道号+数据+通道屏蔽
             // The request frame is 8 bytes: address (host + 1), function code, start address and
             // register count (both big-endian), then the CRC with its high byte first.
             byte cmdLen = 8;// 发送数据的长度
