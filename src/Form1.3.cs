@@ -14,8 +14,7 @@ namespace CallaRen
     {
         private bool bOnCommRetRecordDataOther(byte[] param)
         {
-            byte hData;
-            hData = param[0];
+            byte hData = param[0];
             DataGridView dataCh = dgvSingle;
             bool isRead = false;
             bool isChangeCh = false;
@@ -45,10 +44,7 @@ namespace CallaRen
                         row = dataCh.Rows.Add();
                     }
                 }));
-                string strShow = "";
-                string ck = pszFormat1[channelParam[hData].doutMask];
-                var fax = cq;
-                strShow = string.Format(ck, fax);
+                string strShow = string.Format(pszFormat1[channelParam[hData].doutMask], cq);
                 string time = string.Format("{0:D4}/{1:D2}/{2:D2} {3:D2}:{4:D2}:{5:D2}", tmp + 2000, s, v, o1, o2, y);
 
                 this.Invoke(new EventHandler((timer1, e1) =>
@@ -499,8 +495,7 @@ namespace CallaRen
                                 StringBuilder stringBuilder = new StringBuilder();
                                 for (int m = 0; m < recvBuf.Length; m++)
                                 {
-                                    string str = string.Format("{0:X2}", recvBuf[m]);
-                                    stringBuilder.Append(str);
+                                    stringBuilder.Append(string.Format("{0:X2}", recvBuf[m]));
                                 }
 
                                 CEK2016 cpocket = new CEK2016();
@@ -560,17 +555,14 @@ namespace CallaRen
             byte crChigh = (byte)(crcCal >> 8);
             byte crClow = (byte)(crcCal & 0xff);
 
-            string strTim;
-            strTim = DateTime.Now.ToString();
+            string strTim = DateTime.Now.ToString();
             if (crChigh == recvBuf[len - 2] && crClow == recvBuf[len - 1])
             {
                 SaveDateFlag = true;
                 string showValue = "";
                 string sUni = "";
                 string sSta = "";
-                string strDateTime = "";
-                DateTime dateTime = DateTime.Now;
-                strDateTime = dateTime.ToString("yyyy-MM-dd HH:mm:ss");
+                string strDateTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 
                 bool bAlarming = false;
                 for (int i = 0; i < chNum; i++)
@@ -743,10 +735,9 @@ namespace CallaRen
                         }
 
                         DataGridView dgvj = dc.dgvs[dc.chNum];
-                        var strIdj = "";
 
                         var cidj = chId[hostId - 1][dc.chNum]++;
-                        strIdj = cidj.ToString();
+                        var strIdj = cidj.ToString();
                         this.Invoke(new EventHandler((b, e1) =>
                         {
                             if (dgvj.Rows.Count < maxline_alarm)
@@ -776,7 +767,7 @@ namespace CallaRen
                     sSta = sSta + ",";
                     sUni = sUni + ",";
 
-                    if (((DataGridView)dcs[hostId - 1].dgvs[chIndex]).Rows.Count > maxline)
+                    if (dcs[hostId - 1].dgvs[chIndex].Rows.Count > maxline)
                     {
                         fisrtDT = DateTime.Now;
                         ExportAllAndClear(true);
@@ -799,7 +790,7 @@ namespace CallaRen
                 {
                     for (int chIndex = 0; chIndex < dcs[hostId].dgvs.Count; chIndex++)
                     {
-                        ((DataGridView)dcs[hostId].dgvs[chIndex]).Rows.Clear();
+                        dcs[hostId].dgvs[chIndex].Rows.Clear();
                         chId[hostId][chIndex] = 0;
                     }
                 }
@@ -893,18 +884,13 @@ namespace CallaRen
 
         private void longDataCore(List<byte[]> ftmp)
         {
-            int k = 0;
             for (int i = 0; i < ftmp.Count; i++)
             {
-                byte head1 = ftmp[i][5];
-                byte head2 = ftmp[i][6];
-
                 var len = ftmp[i][7];
                 for (int j = 0; j < len && 8 + j * 4 + 4 <= ftmp[i].Length; j++)
                 {
                     var val = BitConverter.ToSingle(ftmp[i], 8 + j * 4);
                     devRecord.fbuf.Add(val);
-                    k++;
                 }
             }
             string strShow = "";
@@ -922,9 +908,8 @@ namespace CallaRen
                             row = dataCh.Rows.Add();
                             dataCh.Rows[row].Cells[0].Value = (i + 1);
 
-                            string ck = pszFormat1[channelParam[ch].doutMask];
                             double fax = devRecord.fbuf[i];
-                            strShow = string.Format(ck, fax);
+                            strShow = string.Format(pszFormat1[channelParam[ch].doutMask], fax);
 
                             dataCh.Rows[row].Cells[1].Value = strShow + " " + UNIN_VALUE[channelParam[ch].getUnit()];
                             //判断是否为报警记录
@@ -1031,16 +1016,12 @@ namespace CallaRen
                 state += ",";
                 sensor += ",";
             }
-            string strVale = "";
-            strVale = string.Format("INSERT INTO BH4HistoryData VALUES(NULL, '{0}', '{1}','{2}','{3}','{4}');", EscapeSql(value), EscapeSql(unit), EscapeSql(state), EscapeSql(sensor), EscapeSql(datetime));
-            sqlHelper.NewTable(strVale);
+            sqlHelper.NewTable(string.Format("INSERT INTO BH4HistoryData VALUES(NULL, '{0}', '{1}','{2}','{3}','{4}');", EscapeSql(value), EscapeSql(unit), EscapeSql(state), EscapeSql(sensor), EscapeSql(datetime)));
         }
 
         void DataBH50InSQLite(int hostId, string value, string unit, string state, string datetime)
         {
-            string strVale = "";
-            strVale = string.Format("INSERT INTO BH50HistoryData VALUES (NULL, {0},'{1}','{2}','{3}','{4}');", hostId, EscapeSql(value), EscapeSql(unit), EscapeSql(state), EscapeSql(datetime));
-            sqlHelper.NewTable(strVale);
+            sqlHelper.NewTable(string.Format("INSERT INTO BH50HistoryData VALUES (NULL, {0},'{1}','{2}','{3}','{4}');", hostId, EscapeSql(value), EscapeSql(unit), EscapeSql(state), EscapeSql(datetime)));
         }
 
         private static string EscapeSql(string text)
