@@ -14,27 +14,27 @@ namespace CallaRen
     {
         private bool bOnCommRetRecordDataOther(byte[] param)
         {
-            byte hData = param[0];
+            byte chIndex = param[0];
             DataGridView dataCh = dgvSingle;
             bool isRead = false;
             bool isChangeCh = false;
             if (channelRead < channelCount && dataRead < channelParam[channelRead].getCount() && param.Length >= 19)
             {
-                int n, type, unit;
-                float cq;
-                byte state, tmp, s, v, o1, o2;
-                byte y;
-                n = BitConverter.ToInt32(param, 1);
+                int recordNo, type, unit;
+                float value;
+                byte state, year, month, day, hour, minute;
+                byte second;
+                recordNo = BitConverter.ToInt32(param, 1);
                 type = BitConverter.ToInt16(param, 5);
-                cq = BitConverter.ToSingle(new byte[] { param[7], param[8], param[9], param[10] }, 0);
+                value = BitConverter.ToSingle(new byte[] { param[7], param[8], param[9], param[10] }, 0);
                 unit = param[11];
                 state = param[12];
-                tmp = param[13];
-                s = param[14];
-                v = param[15];
-                o1 = param[16];
-                o2 = param[17];
-                y = param[18];
+                year = param[13];
+                month = param[14];
+                day = param[15];
+                hour = param[16];
+                minute = param[17];
+                second = param[18];
                 int row = 0;
 
                 this.Invoke(new EventHandler((timer1, e1) =>
@@ -44,8 +44,8 @@ namespace CallaRen
                         row = dataCh.Rows.Add();
                     }
                 }));
-                string strShow = string.Format(pszFormat1[channelParam[hData].doutMask], cq);
-                string time = string.Format("{0:D4}/{1:D2}/{2:D2} {3:D2}:{4:D2}:{5:D2}", tmp + 2000, s, v, o1, o2, y);
+                string strShow = string.Format(pszFormat1[channelParam[chIndex].doutMask], value);
+                string time = string.Format("{0:D4}/{1:D2}/{2:D2} {3:D2}:{4:D2}:{5:D2}", year + 2000, month, day, hour, minute, second);
 
                 this.Invoke(new EventHandler((timer1, e1) =>
                 {
@@ -109,11 +109,11 @@ namespace CallaRen
 
                 if (type >= TYPE_SENSOR.Count() || type < 0)
                 {
-                    if (n == 0)
+                    if (recordNo == 0)
                     {
                         bFirstData2 = true;
                         Dictionary<string, string> temp = new Dictionary<string, string>();
-                        temp["ID"] = (n + 1).ToString();
+                        temp["ID"] = (recordNo + 1).ToString();
                         temp["SHOW"] = "";
                         temp["UNIT"] = "";
                         temp["STATE"] = "";
@@ -223,18 +223,18 @@ namespace CallaRen
             return false;
         }
 
-        private bool bOnCommRetDevRecordData(byte[] b)
+        private bool bOnCommRetDevRecordData(byte[] param)
         {
-            printfBuf(b);
-            devRecord.chNum = b[0];
-            devRecord.itemNum = (uint)b[8] << 24 | (uint)b[7] << 16 | (uint)b[6] << 8 | (uint)b[5];
-            devRecord.years = 2000 + b[9];
-            devRecord.month = b[10];
-            devRecord.day = b[11];
-            devRecord.hours = b[12];
-            devRecord.minutes = b[13];
-            devRecord.seconds = b[14];
-            devRecord.packNum = b[15];
+            printfBuf(param);
+            devRecord.chNum = param[0];
+            devRecord.itemNum = (uint)param[8] << 24 | (uint)param[7] << 16 | (uint)param[6] << 8 | (uint)param[5];
+            devRecord.years = 2000 + param[9];
+            devRecord.month = param[10];
+            devRecord.day = param[11];
+            devRecord.hours = param[12];
+            devRecord.minutes = param[13];
+            devRecord.seconds = param[14];
+            devRecord.packNum = param[15];
             devRecord.secSpace = 20;
             return false;
         }
@@ -253,10 +253,10 @@ namespace CallaRen
                         {
                             bOnCommAckConnect(param);
                         }
-                        catch (Exception b1)
+                        catch (Exception ex)
                         {
-                            Debug.Print(b1.Message);
-                            Debug.Print(b1.Source + "  " + b1.StackTrace);
+                            Debug.Print(ex.Message);
+                            Debug.Print(ex.Source + "  " + ex.StackTrace);
                         }
 
                         break;
@@ -265,10 +265,10 @@ namespace CallaRen
                         {
                             bOnCommAckDisConnect(param);
                         }
-                        catch (Exception b1)
+                        catch (Exception ex)
                         {
-                            Debug.Print(b1.Message);
-                            Debug.Print(b1.Source + "  " + b1.StackTrace);
+                            Debug.Print(ex.Message);
+                            Debug.Print(ex.Source + "  " + ex.StackTrace);
                         }
                         break;
                     case EK2016MAIN2PC.E_M2P_CMDID_COMM.E_M2P_CMDID_COMM_RET_DEVINFOR:
@@ -276,10 +276,10 @@ namespace CallaRen
                         {
                             bOnCommAckRetDevInfor(param);
                         }
-                        catch (Exception b1)
+                        catch (Exception ex)
                         {
-                            Debug.Print(b1.Message);
-                            Debug.Print(b1.Source + "  " + b1.StackTrace);
+                            Debug.Print(ex.Message);
+                            Debug.Print(ex.Source + "  " + ex.StackTrace);
                         }
                         break;
                     case EK2016MAIN2PC.E_M2P_CMDID_COMM.E_M2P_CMDID_COMM_RET_PARAM:
@@ -287,10 +287,10 @@ namespace CallaRen
                         {
                             bOnCommRetParam(param);
                         }
-                        catch (Exception b1)
+                        catch (Exception ex)
                         {
-                            Debug.Print(b1.Message);
-                            Debug.Print(b1.Source + "  " + b1.StackTrace);
+                            Debug.Print(ex.Message);
+                            Debug.Print(ex.Source + "  " + ex.StackTrace);
                         }
                         break;
                     case EK2016MAIN2PC.E_M2P_CMDID_COMM.E_M2P_CMDID_COMM_RET_RECORD_NUMBER:
@@ -298,10 +298,10 @@ namespace CallaRen
                         {
                             bOnCommRetRecordNumber(param);
                         }
-                        catch (Exception b1)
+                        catch (Exception ex)
                         {
-                            Debug.Print(b1.Message);
-                            Debug.Print(b1.Source + "  " + b1.StackTrace);
+                            Debug.Print(ex.Message);
+                            Debug.Print(ex.Source + "  " + ex.StackTrace);
                         }
 
                         break;
@@ -319,10 +319,10 @@ namespace CallaRen
                                     bOnCommRetRecordData(param);
                                 }
                             }
-                            catch (Exception e1)
+                            catch (Exception ex)
                             {
-                                Debug.Print(e1.Message);
-                                Debug.Print(e1.Source + "  " + e1.StackTrace);
+                                Debug.Print(ex.Message);
+                                Debug.Print(ex.Source + "  " + ex.StackTrace);
                             }
                             break;
                         }
@@ -332,10 +332,10 @@ namespace CallaRen
                             //记录数据
                             bOnCommRetRunTimeData(param);
                         }
-                        catch (Exception b1)
+                        catch (Exception ex)
                         {
-                            Debug.Print(b1.Message);
-                            Debug.Print(b1.Source + "  " + b1.StackTrace);
+                            Debug.Print(ex.Message);
+                            Debug.Print(ex.Source + "  " + ex.StackTrace);
                         }
                         break;
                     case EK2016MAIN2PC.E_M2P_CMDID_COMM.E_M2P_CMDID_COMM_ACK_CLEAR_RECORD:
@@ -343,10 +343,10 @@ namespace CallaRen
                         {
                             bOnCommAckClearRecord(param);
                         }
-                        catch (Exception b1)
+                        catch (Exception ex)
                         {
-                            Debug.Print(b1.Message);
-                            Debug.Print(b1.Source + "  " + b1.StackTrace);
+                            Debug.Print(ex.Message);
+                            Debug.Print(ex.Source + "  " + ex.StackTrace);
                         }
 
                         break;
@@ -355,10 +355,10 @@ namespace CallaRen
                         {
                             bOnCommAckSetBeep(param);
                         }
-                        catch (Exception b1)
+                        catch (Exception ex)
                         {
-                            Debug.Print(b1.Message);
-                            Debug.Print(b1.Source + "  " + b1.StackTrace);
+                            Debug.Print(ex.Message);
+                            Debug.Print(ex.Source + "  " + ex.StackTrace);
                         }
                         break;
                     case EK2016MAIN2PC.E_M2P_CMDID_COMM.E_M2P_CMDID_COMM_RET_DEV_RECORD_DATA:
@@ -367,10 +367,10 @@ namespace CallaRen
                             //记录数据
                             bOnCommRetDevRecordData(param);
                         }
-                        catch (Exception b1)
+                        catch (Exception ex)
                         {
-                            Debug.Print(b1.Message);
-                            Debug.Print(b1.Source + "  " + b1.StackTrace);
+                            Debug.Print(ex.Message);
+                            Debug.Print(ex.Source + "  " + ex.StackTrace);
                         }
                         break;
                 }
@@ -459,20 +459,20 @@ namespace CallaRen
                         {
 
                             int i = 0;
-                            bool bFlag = false;
+                            bool headFound = false;
                             for (i = 0; i < buffer.Count; i++)
                             {
                                 if (buffer[i] == 0xaa)
                                 {
-                                    bFlag = true;
+                                    headFound = true;
                                     break;
                                 }
                             }
                             int lenData = 0;
-                            bool bFlagEnd = false;
+                            bool tailFound = false;
 
                             int j = 0;
-                            if (bFlag && i + 2 < buffer.Count)
+                            if (headFound && i + 2 < buffer.Count)
                             {
                                 lenData = (buffer[i + 1] << 8) + buffer[i + 2];
                                 j = i + lenData + 3;//帧头 帧尾
@@ -480,16 +480,16 @@ namespace CallaRen
                                 {
                                     if (buffer[j] == 0x55)
                                     {
-                                        bFlagEnd = true;
+                                        tailFound = true;
                                     }
                                 }
                             }
-                            if (bFlag && bFlagEnd)
+                            if (headFound && tailFound)
                             {
-                                int k = j - i + 1;
-                                byte[] recvBuf = new byte[k];
-                                buffer.CopyTo(i, recvBuf, 0, k);
-                                buffer.RemoveRange(0, i + k);
+                                int frameLen = j - i + 1;
+                                byte[] recvBuf = new byte[frameLen];
+                                buffer.CopyTo(i, recvBuf, 0, frameLen);
+                                buffer.RemoveRange(0, i + frameLen);
 
 
                                 StringBuilder stringBuilder = new StringBuilder();
@@ -552,11 +552,11 @@ namespace CallaRen
             int len = recvBuf.Length;
             CRC crc = new CRC();
             var crcCal = crc.GetCRC(recvBuf, len - 2);
-            byte crChigh = (byte)(crcCal >> 8);
-            byte crClow = (byte)(crcCal & 0xff);
+            byte crcHigh = (byte)(crcCal >> 8);
+            byte crcLow = (byte)(crcCal & 0xff);
 
             string strTim = DateTime.Now.ToString();
-            if (crChigh == recvBuf[len - 2] && crClow == recvBuf[len - 1])
+            if (crcHigh == recvBuf[len - 2] && crcLow == recvBuf[len - 1])
             {
                 SaveDateFlag = true;
                 string showValue = "";
@@ -590,8 +590,8 @@ namespace CallaRen
 
                     if (nliv == 0)
                     {
-                        var a = 0;
-                        var b = 0;
+                        var intPart = 0;
+                        var fracPart = 0;
 
                         if (val <= 9960)
                         {
@@ -599,23 +599,23 @@ namespace CallaRen
                             {
                                 case 0:
                                 case 1:
-                                    a = val;
-                                    strVal = string.Format("{0:G4}", a);
+                                    intPart = val;
+                                    strVal = string.Format("{0:G4}", intPart);
                                     break;
                                 case 2:
-                                    a = val / 10;
-                                    b = val % 10;
-                                    strVal = string.Format("{0:G3}.{1:D1}", a, b);
+                                    intPart = val / 10;
+                                    fracPart = val % 10;
+                                    strVal = string.Format("{0:G3}.{1:D1}", intPart, fracPart);
                                     break;
                                 case 4:
-                                    a = val / 100;
-                                    b = val % 100;
-                                    strVal = string.Format("{0:G2}.{1:D2}", a, b);
+                                    intPart = val / 100;
+                                    fracPart = val % 100;
+                                    strVal = string.Format("{0:G2}.{1:D2}", intPart, fracPart);
                                     break;
                                 case 8:
-                                    a = val / 1000;
-                                    b = val % 1000;
-                                    strVal = string.Format("{0:G1}.{1:D3}", a, b);
+                                    intPart = val / 1000;
+                                    fracPart = val % 1000;
+                                    strVal = string.Format("{0:G1}.{1:D3}", intPart, fracPart);
                                     break;
                             }
                         }
@@ -644,25 +644,25 @@ namespace CallaRen
 
                     wdgSD[hostId - 1][chIndex] = 5;
                     DataCore dc = dcs[hostId - 1];
-                    var dgv = dc.dgvs[chIndex];
+                    var chGrid = dc.dgvs[chIndex];
                     this.Invoke(new EventHandler((b, e1) =>
                     {
-                        if (dgv != null)
+                        if (chGrid != null)
                         {
 
                             //表格
-                            if (dgv.Rows.Count > maxline && continueWhenMaxlineExceed == false)
+                            if (chGrid.Rows.Count > maxline && continueWhenMaxlineExceed == false)
                             {
-                                ExportExcel(dgv);
+                                ExportExcel(chGrid);
                             }
-                            int row_count = dgv.Rows.Add();
+                            int row_count = chGrid.Rows.Add();
                             var time = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff");
-                            dgv.Rows[row_count].Cells[0].Value = strId;
-                            dgv.Rows[row_count].Cells[2].Value = strVal;
-                            dgv.Rows[row_count].Cells[3].Value = strUni;
-                            dgv.Rows[row_count].Cells[4].Value = strSta;
-                            dgv.Rows[row_count].Cells[5].Value = time;
-                            dgv.FirstDisplayedScrollingRowIndex = row_count;
+                            chGrid.Rows[row_count].Cells[0].Value = strId;
+                            chGrid.Rows[row_count].Cells[2].Value = strVal;
+                            chGrid.Rows[row_count].Cells[3].Value = strUni;
+                            chGrid.Rows[row_count].Cells[4].Value = strSta;
+                            chGrid.Rows[row_count].Cells[5].Value = time;
+                            chGrid.FirstDisplayedScrollingRowIndex = row_count;
                         }
                     }));
 
@@ -709,17 +709,17 @@ namespace CallaRen
                                 {
                                     sps[hostId - 1].rowIndex = 0;
                                 }
-                                int num = sps[hostId - 1].rowIndex;
+                                int row = sps[hostId - 1].rowIndex;
                                 sps[hostId - 1].rowIndex++;
                                 sps[hostId - 1].uis[0].dgvj.Rows.Add();
-                                sps[hostId - 1].strTims[num] = strTim;
-                                sps[hostId - 1].cids[num] = sps[hostId - 1].rowIndex;
+                                sps[hostId - 1].strTims[row] = strTim;
+                                sps[hostId - 1].cids[row] = sps[hostId - 1].rowIndex;
 
-                                sps[hostId - 1].uis[0].dgvj.Rows[num].Cells[0].Value = sps[hostId - 1].rowIndex.ToString();
-                                sps[hostId - 1].uis[0].dgvj.Rows[num].Cells[1].Value = sps[hostId - 1].strTims[num].ToString();
-                                sps[hostId - 1].uis[0].dgvj.Rows[num].Cells[2].Value = strVal;
-                                sps[hostId - 1].uis[0].dgvj.Rows[num].Cells[3].Value = strUni;
-                                sps[hostId - 1].uis[0].dgvj.Rows[num].Cells[4].Value = strSta;
+                                sps[hostId - 1].uis[0].dgvj.Rows[row].Cells[0].Value = sps[hostId - 1].rowIndex.ToString();
+                                sps[hostId - 1].uis[0].dgvj.Rows[row].Cells[1].Value = sps[hostId - 1].strTims[row].ToString();
+                                sps[hostId - 1].uis[0].dgvj.Rows[row].Cells[2].Value = strVal;
+                                sps[hostId - 1].uis[0].dgvj.Rows[row].Cells[3].Value = strUni;
+                                sps[hostId - 1].uis[0].dgvj.Rows[row].Cells[4].Value = strSta;
                                 sps[hostId - 1].uis[0].dgvj.FirstDisplayedScrollingRowIndex = sps[hostId - 1].rowIndex;
                             }));
                         }
@@ -807,10 +807,10 @@ namespace CallaRen
                     ExportExcel(pathApp + saveFileName, dgvEx[ch], true);
                 }
             }
-            catch (Exception b2)
+            catch (Exception ex)
             {
-                Debug.Print(b2.Message);
-                Debug.Print(b2.Source + "  " + b2.StackTrace);
+                Debug.Print(ex.Message);
+                Debug.Print(ex.Source + "  " + ex.StackTrace);
             }
             System.Diagnostics.Process.Start("explorer.exe", pathApp);//打开目录
         }
@@ -824,15 +824,15 @@ namespace CallaRen
                 {
                     if (checkPack(buffer))
                     {
-                        byte[] recvBuf2 = new byte[Blen];
+                        byte[] frame = new byte[Blen];
                         for (int i = 0; i < Blen; i++)
                         {
-                            recvBuf2[i] = buffer[i];
+                            frame[i] = buffer[i];
                         }
-                        ftmp.Add(recvBuf2);
+                        ftmp.Add(frame);
 
                         buffer.RemoveRange(0, Blen);
-                        if (ftmp.Count >= devRecord.packNum || recvBuf2[6] == packEnd)
+                        if (ftmp.Count >= devRecord.packNum || frame[6] == packEnd)
                         {
                             longDataCore(ftmp);
                         }
@@ -857,15 +857,15 @@ namespace CallaRen
                 {
                     if (checkPack(buffer))
                     {
-                        byte[] recvBuf2 = new byte[Blen];
+                        byte[] frame = new byte[Blen];
                         for (int i = 0; i < Blen; i++)
                         {
-                            recvBuf2[i] = buffer[i];
+                            frame[i] = buffer[i];
                         }
-                        ftmp.Add(recvBuf2);
+                        ftmp.Add(frame);
 
                         buffer.RemoveRange(0, Blen);
-                        if (ftmp.Count >= devRecord.packNum || recvBuf2[6] == packEnd)
+                        if (ftmp.Count >= devRecord.packNum || frame[6] == packEnd)
                         {
                             longDataCore(ftmp);
                         }
@@ -908,21 +908,21 @@ namespace CallaRen
                             row = dataCh.Rows.Add();
                             dataCh.Rows[row].Cells[0].Value = (i + 1);
 
-                            double fax = devRecord.fbuf[i];
-                            strShow = string.Format(pszFormat1[channelParam[ch].doutMask], fax);
+                            double value = devRecord.fbuf[i];
+                            strShow = string.Format(pszFormat1[channelParam[ch].doutMask], value);
 
                             dataCh.Rows[row].Cells[1].Value = strShow + " " + UNIN_VALUE[channelParam[ch].getUnit()];
                             //判断是否为报警记录
                             int state = 0;
-                            if (fax > channelParam[ch].YRange)
+                            if (value > channelParam[ch].YRange)
                             {
                                 state = 4;
                             }
-                            else if (fax >= channelParam[ch].alarm2)
+                            else if (value >= channelParam[ch].alarm2)
                             {
                                 state = 3;
                             }
-                            else if (fax >= channelParam[ch].alarm1)
+                            else if (value >= channelParam[ch].alarm1)
                             {
                                 state = 2;
                             }
@@ -1040,11 +1040,11 @@ namespace CallaRen
             if (this.serialPort.IsOpen)
             {
                 channelRead = 0;
-                CEK2016 p = new CEK2016();
+                CEK2016 cek = new CEK2016();
                 byte[] param = new byte[1];
                 param[0] = channelRead;
-                byte[] buffer = p.makePocket(4368, 8, param);
-                writeData(buffer);
+                byte[] cmd = cek.makePocket(4368, 8, param);
+                writeData(cmd);
             }
         }
 
