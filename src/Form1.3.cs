@@ -1043,7 +1043,7 @@ namespace CallaRen
                 CEK2016 cek = new CEK2016();
                 byte[] param = new byte[1];
                 param[0] = channelRead;
-                byte[] cmd = cek.makePocket(4368, 8, param);
+                byte[] cmd = cek.makePocket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_CLEAR_RECORD, param);
                 writeData(cmd);
             }
         }
