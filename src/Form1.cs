@@ -65,8 +65,7 @@ namespace CallaRen
             for (int i = 0; i < Hosts.Length; i++)
             {
 
-                TabPage page = new TabPage(Global.Hosts[language] + (i + 1));
-                tabControlHost.TabPages.Add(page);
+                tabControlHost.TabPages.Add(new TabPage(Global.Hosts[language] + (i + 1)));
 
                 DataCore dataCore = new DataCore(Hosts[i]);
                 dataCore.Text = "DataCore " + Global.Hosts[language] + (i + 1);
@@ -98,7 +97,7 @@ namespace CallaRen
         {
             if (System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable())
             {
-                DateTime time1 = DateTime.Now;
+                DateTime startTime = DateTime.Now;
                 HttpWebRequest hwr = (HttpWebRequest)WebRequest.Create("http://www.vendor-home.example/");
                 hwr.Method = "GET";
 
@@ -112,7 +111,7 @@ namespace CallaRen
                     
                     // The elapsed time covers the whole request and response. A round trip of 500
                     // ms or less counts as a good connection.
-                    msCross = (int)(DateTime.Now - time1).TotalMilliseconds;
+                    msCross = (int)(DateTime.Now - startTime).TotalMilliseconds;
                     if (msCross <= 500)
                     {
                         NetState = true;
@@ -335,22 +334,22 @@ namespace CallaRen
                     string tag = "";
                     // The tree must hold at least chnumber child nodes under host i, or this
                     // indexer throws outside the try block.
-                    DevExpress.XtraTreeList.Nodes.TreeListNode tl = formDeviceConfig.treeListDS.Nodes[0].Nodes[i].Nodes[j];
+                    DevExpress.XtraTreeList.Nodes.TreeListNode nodeCh = formDeviceConfig.treeListDS.Nodes[0].Nodes[i].Nodes[j];
 
                     // A failed read writes a partial tag, and lstTag and lstTagT then lack an
                     // entry for this channel, so they can be shorter than chnumber.
                     try
                     {
-                        tag += tl["传感器类型"].ToString();
+                        tag += nodeCh["传感器类型"].ToString();
                         tag += ",";
-                        tag += tl["单位"].ToString();
+                        tag += nodeCh["单位"].ToString();
                         tag += ",";
-                        tag += tl["时间"].ToString();
+                        tag += nodeCh["时间"].ToString();
                         tag += ",";
-                        tag += tl["描述"].ToString();
+                        tag += nodeCh["描述"].ToString();
 
-                        lstTag.Add(tl["传感器类型"].ToString());
-                        lstTagT.Add(tl["描述"].ToString());
+                        lstTag.Add(nodeCh["传感器类型"].ToString());
+                        lstTagT.Add(nodeCh["描述"].ToString());
                     }
                     catch (Exception e)
                     {
@@ -373,7 +372,7 @@ namespace CallaRen
             {
                 // hostNum and chNum are parsed as Int16, so values above 32767 throw instead of
                 // being read.
-                int num = Convert.ToInt16(ini.IniReadValue("Main", "hostNum"));
+                int hostCount = Convert.ToInt16(ini.IniReadValue("Main", "hostNum"));
                 pageMax = Convert.ToInt16(ini.IniReadValue("Main", "pageMax"));
                 comboBoxPMAX.SelectedItem = pageMax.ToString();
                 showTime = Convert.ToInt16(ini.IniReadValue("Main", "showTime"));
@@ -389,8 +388,8 @@ namespace CallaRen
                 ProduceType = Convert.ToInt32(ini.IniReadValue("Main", "PRODUCT")) + 1;
                 comboSelectProduceType.SelectedIndex = ProduceType - 1;
                 curLanguage = ini.IniReadValue("Main", "LANGUAGE");
-                Hosts = new int[num];
-                for (int i = 0; i < num; i++)
+                Hosts = new int[hostCount];
+                for (int i = 0; i < hostCount; i++)
                 {
                     Hosts[i] = Convert.ToInt16(ini.IniReadValue(iniHostName + (i + 1), "chNum"));
                 }
@@ -401,18 +400,17 @@ namespace CallaRen
             dGdHost.Clear();
             for (int i = 0; i < Hosts.Length; i++)
             {
-                List<Queue<double>> lstG = new List<Queue<double>>();
+                List<Queue<double>> channelQueues = new List<Queue<double>>();
                 for (int j = 0; j < Hosts[i]; j++)
                 {
                     // The initial capacity is one more than the chart point count, so a queue can
                     // take one extra value before the oldest is dequeued without growing.
-                    Queue<double> lstGd = new Queue<double>(iChartNumGd + 1);
-                    lstG.Add(lstGd);
+                    channelQueues.Add(new Queue<double>(iChartNumGd + 1));
 
                 }
                 // Chart queues are keyed by 1-based host id, matching curHostId, with one queue
                 // per channel.
-                dGdHost[i + 1] = lstG;
+                dGdHost[i + 1] = channelQueues;
 
             }
 
@@ -510,8 +508,7 @@ namespace CallaRen
             for (int i = 0; i < Hosts.Length; i++)
             {
 
-                TabPage page = new TabPage(Global.Hosts[language] + (i + 1));
-                tabControlHost.TabPages.Add(page);
+                tabControlHost.TabPages.Add(new TabPage(Global.Hosts[language] + (i + 1)));
 
                 DataCore dataCore = new DataCore(Hosts[i]);
                 dataCore.Text = "DataCore " + Global.Hosts[language] + (i + 1);
@@ -533,7 +530,7 @@ namespace CallaRen
             // value already in memory, not from the file.
             if (ini.ExistINIFile())
             {
-                int num = Convert.ToInt32(ini.IniReadValue("Main", "hostNum"));
+                int hostCount = Convert.ToInt32(ini.IniReadValue("Main", "hostNum"));
                 maxline = Convert.ToInt32(ini.IniReadValue("Main", "maxLine"));
                 // STT is not read in this method, so the checkbox shows whatever STT currently
                 // holds.
@@ -543,8 +540,8 @@ namespace CallaRen
                 ProduceType = Convert.ToInt32(ini.IniReadValue("Main", "PRODUCT")) + 1;
                 comboSelectProduceType.SelectedIndex = ProduceType - 1;
                 curLanguage = ini.IniReadValue("Main", "LANGUAGE");
-                Hosts = new int[num];
-                for (int i = 0; i < num; i++)
+                Hosts = new int[hostCount];
+                for (int i = 0; i < hostCount; i++)
                 {
                     Hosts[i] = Convert.ToInt16(ini.IniReadValue(iniHostName + (i + 1), "chNum"));
                 }
@@ -597,14 +594,14 @@ namespace CallaRen
         {
 
 
-            string[] str2 = new string[] { "确定要清除当前本地历史数据记录吗?", "確定要清楚當前本地歷史數據記錄嗎？", "Areyou sure you want to clear the current local history data record?" };
-            string[] str3 = new string[] { "本地数据清空完成", "本地數據清空完成", "Local data emptying is complete " };
+            string[] confirmText = new string[] { "确定要清除当前本地历史数据记录吗?", "確定要清楚當前本地歷史數據記錄嗎？", "Areyou sure you want to clear the current local history data record?" };
+            string[] doneText = new string[] { "本地数据清空完成", "本地數據清空完成", "Local data emptying is complete " };
 
-            if (MessageBox.Show(str2[language], prompt[language], MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.OK)
+            if (MessageBox.Show(confirmText[language], prompt[language], MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.OK)
             {
                 // This clears only the stored history for the current product type.
                 sqlHelper.ClearHistoryData(ProduceType);
-                MessageBox.Show(str3[language], prompt[language]);
+                MessageBox.Show(doneText[language], prompt[language]);
             }
         }
 
@@ -713,7 +710,7 @@ namespace CallaRen
                     {
                         // Series i is assumed to correspond to channelParam[i]. Any index or
                         // lookup failure is swallowed, leaving the old names.
-                        chart1.Series[i].Name = TYPE_SENSOR[(int)channelParam[i].getType()][language];
+                        chart1.Series[i].Name = TYPE_SENSOR[channelParam[i].getType()][language];
                     }
                 }
             }
@@ -748,7 +745,7 @@ namespace CallaRen
                 {
                     // Runtime history tab i is named from channelParam[i], so there must be at
                     // least as many channel params as tabs.
-                    tabRuntimeHistory.Tabs[i].Text = TYPE_SENSOR[(int)channelParam[i].getType()][language];
+                    tabRuntimeHistory.Tabs[i].Text = TYPE_SENSOR[channelParam[i].getType()][language];
                 }
             }
 
@@ -759,7 +756,7 @@ namespace CallaRen
                     DataCore dataCore = dcs[i];
                     for (int j = 0; j < dataCore.dgvs.Count; j++)
                     {
-                        DataGridView dgv = (DataGridView)dataCore.dgvs[j];
+                        DataGridView dgv = dataCore.dgvs[j];
                         // The column order here is id, type, reading, unit, state, time. This
                         // differs from the alarm grids above, which have no type column in that
                         // position.
@@ -857,12 +854,12 @@ namespace CallaRen
             colTime.ReadOnly = true;
             colTime.Width = 200;
             colTime.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-            DevComponents.DotNetBar.Controls.DataGridViewX value = new DevComponents.DotNetBar.Controls.DataGridViewX();
+            DevComponents.DotNetBar.Controls.DataGridViewX grid = new DevComponents.DotNetBar.Controls.DataGridViewX();
 
             DataGridViewCellStyle dataGridViewCellDisplay = new DataGridViewCellStyle();
-            dgv[i] = value;
-            value.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            value.Columns.AddRange(new DataGridViewColumn[] { colIndex, colValue, colState, colTime });
+            dgv[i] = grid;
+            grid.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            grid.Columns.AddRange(new DataGridViewColumn[] { colIndex, colValue, colState, colTime });
             dataGridViewCellDisplay.Alignment = DataGridViewContentAlignment.MiddleLeft;
             dataGridViewCellDisplay.BackColor = SystemColors.Window;
             // With GraphicsUnit.World the 12 is measured in world units rather than points.
@@ -871,42 +868,42 @@ namespace CallaRen
             dataGridViewCellDisplay.SelectionBackColor = SystemColors.Highlight;
             dataGridViewCellDisplay.SelectionForeColor = SystemColors.ControlText;
             dataGridViewCellDisplay.WrapMode = DataGridViewTriState.False;
-            value.DefaultCellStyle = dataGridViewCellDisplay;
-            value.Dock = DockStyle.Fill;
-            value.GridColor = Color.FromArgb(208, 215, 229);
-            value.Location = new Point(1, 1);
-            value.Name = "dataCh" + i;
-            value.RowTemplate.Height = 23;
-            value.Size = new Size(817, 484);
-            value.TabIndex = 0;
-            DevComponents.DotNetBar.TabControlPanel pannel = new DevComponents.DotNetBar.TabControlPanel();
-            DevComponents.DotNetBar.TabItem item0 = new DevComponents.DotNetBar.TabItem();
+            grid.DefaultCellStyle = dataGridViewCellDisplay;
+            grid.Dock = DockStyle.Fill;
+            grid.GridColor = Color.FromArgb(208, 215, 229);
+            grid.Location = new Point(1, 1);
+            grid.Name = "dataCh" + i;
+            grid.RowTemplate.Height = 23;
+            grid.Size = new Size(817, 484);
+            grid.TabIndex = 0;
+            DevComponents.DotNetBar.TabControlPanel panel = new DevComponents.DotNetBar.TabControlPanel();
+            DevComponents.DotNetBar.TabItem tabItem = new DevComponents.DotNetBar.TabItem();
 
-            (pannel.Style).BackColor1.Color = Color.FromArgb(142, 179, 231);
-            (pannel.Style).BackColor2.Color = Color.FromArgb(223, 237, 254);
-            (pannel.Style).Border = DevComponents.DotNetBar.eBorderType.SingleLine;
-            (pannel.Style).BorderColor.Color = Color.FromArgb(59, 97, 156);
-            (pannel.Style).BorderSide = DevComponents.DotNetBar.eBorderSide.Left | DevComponents.DotNetBar.eBorderSide.Right | DevComponents.DotNetBar.eBorderSide.Bottom;
-            (pannel.Style).GradientAngle = 90;
-            pannel.Controls.Add(value);
-            pannel.Dock = DockStyle.Fill;
-            pannel.Location = new Point(0, 28);
-            pannel.Name = "tabControlPanel" + i;
-            pannel.Padding = new System.Windows.Forms.Padding(1);
-            pannel.Size = new Size(819, 486);
+            (panel.Style).BackColor1.Color = Color.FromArgb(142, 179, 231);
+            (panel.Style).BackColor2.Color = Color.FromArgb(223, 237, 254);
+            (panel.Style).Border = DevComponents.DotNetBar.eBorderType.SingleLine;
+            (panel.Style).BorderColor.Color = Color.FromArgb(59, 97, 156);
+            (panel.Style).BorderSide = DevComponents.DotNetBar.eBorderSide.Left | DevComponents.DotNetBar.eBorderSide.Right | DevComponents.DotNetBar.eBorderSide.Bottom;
+            (panel.Style).GradientAngle = 90;
+            panel.Controls.Add(grid);
+            panel.Dock = DockStyle.Fill;
+            panel.Location = new Point(0, 28);
+            panel.Name = "tabControlPanel" + i;
+            panel.Padding = new System.Windows.Forms.Padding(1);
+            panel.Size = new Size(819, 486);
 
-            pannel.TabIndex = 1;
+            panel.TabIndex = 1;
             // The panel and the tab item must reference each other for the tab control to show
             // this panel when the tab is selected.
-            pannel.TabItem = item0;
-            item0.AttachedControl = pannel;
-            item0.Name = "tabItem" + i;
-            item0.Text = TYPE_SENSOR[(int)item.getType()][language];
+            panel.TabItem = tabItem;
+            tabItem.AttachedControl = panel;
+            tabItem.Name = "tabItem" + i;
+            tabItem.Text = TYPE_SENSOR[item.getType()][language];
 
             // The tab is added before its panel. Both must be added to the same control for the
             // tab to display content.
-            tabControl.Tabs.Add(item0);
-            tabControl.Controls.Add(pannel);
+            tabControl.Tabs.Add(tabItem);
+            tabControl.Controls.Add(panel);
         }
     }
 
