@@ -64,11 +64,11 @@ namespace CallaRen
         /// <param name="dataGridView">数据源</param>
         public static bool dataGridViewToCSV(string fileName, DataGridView dataGridView, bool showDialog = true)
         {
-            string[] str = { "没有数据可导出!", "沒有數據可導出", "No data is available to export " };
-            string[] str1 = { "导出错误", "導出錯誤", "Export Error " };
+            string[] noDataText = { "没有数据可导出!", "沒有數據可導出", "No data is available to export " };
+            string[] errorTitle = { "导出错误", "導出錯誤", "Export Error " };
             if (dataGridView.Rows.Count == 0)
             {
-                MessageBox.Show(str[language], prompt[language], MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                MessageBox.Show(noDataText[language], prompt[language], MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return false;
             }
 
@@ -135,7 +135,7 @@ namespace CallaRen
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message, str1[language], MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                MessageBox.Show(ex.Message, errorTitle[language], MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return false;
             }
             return true;
@@ -162,8 +162,7 @@ namespace CallaRen
             {
                 // Progress is the share of grids started, as a percentage; with 4 grids it reports
                 // 25, 50, 75, 100 at the start of each sheet.
-                int aa = (int)(((float)(i + 1) / (float)(myDGV.Length)) * 100);
-                fpb.UpdateInfo(aa);
+                fpb.UpdateInfo((int)((float)(i + 1) / myDGV.Length * 100));
 
                 Excel.Worksheet worksheet = excelBook.Worksheets[i + 1] as Excel.Worksheet;
                 // tabName needs at least as many entries as myDGV, or this indexing throws.
@@ -193,12 +192,11 @@ namespace CallaRen
                     {
                         try
                         {
-                            object obj = myDGV[i].Rows[k].Cells[l].Value;
                             // A null cell value throws on ToString and the empty catch skips that
                             // cell, leaving it blank in the sheet. Written values are padded with
                             // a space on each side, so Excel stores them as text.
-                            string str = " " + obj.ToString() + " ";
-                            worksheet.Cells[k + 2, l + 1] = str;
+                            string cellText = " " + myDGV[i].Rows[k].Cells[l].Value.ToString() + " ";
+                            worksheet.Cells[k + 2, l + 1] = cellText;
                         }
                         catch (Exception ex)
                         {
@@ -265,13 +263,12 @@ namespace CallaRen
             if (myDGV.Rows.Count > 0)
             {
 
-                string saveFileName = "";
                 SaveFileDialog saveDialog = new SaveFileDialog();
                 saveDialog.DefaultExt = "xls";
                 saveDialog.Filter = "Excel文件|*.xls";
                 saveDialog.FileName = fileName;
                 saveDialog.ShowDialog();
-                saveFileName = saveDialog.FileName;
+                string saveFileName = saveDialog.FileName;
                 // A dialog path with no colon is taken as cancelled, since a chosen path always
                 // carries a drive letter; this also rejects UNC paths.
                 if (saveFileName.IndexOf(":") < 0)
@@ -304,9 +301,8 @@ namespace CallaRen
                     {
                         try
                         {
-                            object obj = myDGV.Rows[r].Cells[l].Value;
-                            string str = " " + obj.ToString() + " ";
-                            worksheetData.Cells[r + 2, l + 1] = str;
+                            string cellText = " " + myDGV.Rows[r].Cells[l].Value.ToString() + " ";
+                            worksheetData.Cells[r + 2, l + 1] = cellText;
                         }
                         catch (Exception ex)
                         {
@@ -421,8 +417,7 @@ namespace CallaRen
         //数据表，工作表名
         public DataTable ExcelUp(string fileName, string SheetName)
         {
-            string inputFlieName = fileName;
-            return getExcelDataTable(inputFlieName, SheetName);
+            return getExcelDataTable(fileName, SheetName);
         }
 
         #region  带操作一行读取
@@ -582,14 +577,14 @@ namespace CallaRen
         /// <returns>BOOL</returns>
         private bool LoadConfigFromExcel(string fn, string sn)
         {
-            DataTable dt1 = new DataTable();
+            DataTable sensorTable = new DataTable();
             if (chkFile(fn) == true)
             {
-                dt1.Clear();
+                sensorTable.Clear();
                 // ExcelUp returns null on any read failure or a missing sheet; that is reported and
                 // the sensor names stay as they were.
-                dt1 = ExcelUp(fn, sn);
-                if (dt1 == null)
+                sensorTable = ExcelUp(fn, sn);
+                if (sensorTable == null)
                 {
                     // Shown once the device reply is handled, so the connection goes on meanwhile.
                     BeginInvoke(new EventHandler(delegate { MessageBox.Show(fn + " [" + sn + "] 配置读取失败,请重新加载!"); }));
@@ -598,9 +593,9 @@ namespace CallaRen
                 TYPE_SENSOR = new string[TYPE_SENSOR_MAX][];
                 int i = 0; ;
                 // Rows past TYPE_SENSOR_MAX are not read; every row needs at least three columns.
-                for (i = 0; i < dt1.Rows.Count && i < TYPE_SENSOR_MAX; i++)
+                for (i = 0; i < sensorTable.Rows.Count && i < TYPE_SENSOR_MAX; i++)
                 {
-                    TYPE_SENSOR[i] = new string[3] { dt1.Rows[i][0].ToString(), dt1.Rows[i][1].ToString(), dt1.Rows[i][2].ToString() };
+                    TYPE_SENSOR[i] = new string[3] { sensorTable.Rows[i][0].ToString(), sensorTable.Rows[i][1].ToString(), sensorTable.Rows[i][2].ToString() };
                 }
 
                 // Remaining slots get numbered placeholder names, so every entry up to
@@ -647,14 +642,13 @@ namespace CallaRen
 
         private bool reLoadConfigFromExcel()
         {
-            string fn;
             OpenFileDialog ofd = new OpenFileDialog();
             {
                 ofd.DefaultExt = "xls";
                 ofd.Filter = "Excel文件|*.xls";
             }
             ofd.ShowDialog();
-            fn = ofd.FileName;
+            string fn = ofd.FileName;
             if (fn.IndexOf(":") < 0)
             {
                 return false; //被点了取消 
@@ -685,14 +679,12 @@ namespace CallaRen
             {
                 // Capacity iChartNum + 1 leaves room for one extra point before the oldest is
                 // dropped.
-                Queue<double> dataQueue = new Queue<double>(iChartNum + 1);
-                lstDataQueue.Add(dataQueue);
+                lstDataQueue.Add(new Queue<double>(iChartNum + 1));
             }
 
             minValue = DateTime.Now;
             chart1.ChartAreas.Clear();
-            ChartArea chartArea = new ChartArea("C1");
-            chart1.ChartAreas.Add(chartArea);
+            chart1.ChartAreas.Add(new ChartArea("C1"));
             chart1.Series.Clear();
             // Series names come from lstQasName, which needs at least as many entries as
             // channelParam; duplicate names make the Add throw.
@@ -718,18 +710,18 @@ namespace CallaRen
                 // Y scale follows the largest channel range; the 100 start value only stands when
                 // channelParam is empty. getRange must parse as a float or Convert throws.
                 if (i == 0)
-                    Max_Range = (float)(Convert.ToSingle(channelParam[i].getRange()));
-                else if ((float)(Convert.ToSingle(channelParam[i].getRange())) > Max_Range)
-                    Max_Range = (Convert.ToSingle(channelParam[i].getRange()));
+                    Max_Range = Convert.ToSingle(channelParam[i].getRange());
+                else if (Convert.ToSingle(channelParam[i].getRange()) > Max_Range)
+                    Max_Range = Convert.ToSingle(channelParam[i].getRange());
             }
             // The Y axis reaches one tenth of the range below zero; for a range of 50 it spans -5
             // to 50 with labels every 5.
-            chart1.ChartAreas[0].AxisY.Minimum = (double)(0.0F - Max_Range / 10);        //Y轴坐标轴最小值
-            chart1.ChartAreas[0].AxisY.LabelStyle.Interval = (double)(Max_Range / 10);
+            chart1.ChartAreas[0].AxisY.Minimum = 0.0F - Max_Range / 10;        //Y轴坐标轴最小值
+            chart1.ChartAreas[0].AxisY.LabelStyle.Interval = Max_Range / 10;
             chart1.ChartAreas[0].AxisY.Maximum = Max_Range;        //Y轴坐标轴最大值
             // Max_Range / 10 * 10 equals Max_Range, so for 50 the grid interval is 50 and only a
             // few grid lines are drawn.
-            chart1.ChartAreas[0].AxisY.MajorGrid.Interval = (double)(Max_Range / 10 * 10);          //设置网格间距
+            chart1.ChartAreas[0].AxisY.MajorGrid.Interval = Max_Range / 10 * 10;          //设置网格间距
             chart1.ChartAreas[0].AxisX.MajorGrid.LineDashStyle = ChartDashStyle.Dash;
             chart1.ChartAreas[0].AxisX.MajorGrid.LineColor = Color.Olive;
             chart1.ChartAreas[0].AxisY.MajorGrid.LineDashStyle = ChartDashStyle.Dash;
