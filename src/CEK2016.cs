@@ -8,11 +8,11 @@ namespace CallaRen
     /// </summary>
     class CEK2016
     {
-        private const int EK2016_PROTOL_MIN_LEN=10;
-		private const int EK2016_PROTOL_MAX_LEN=1024;
+        private const int EK2016_PROTOCOL_MIN_LEN=10;
+		private const int EK2016_PROTOCOL_MAX_LEN=1024;
 
-        public const int EK2016_PROTOL_HEAD=170;
-        public const int EK2016_PROTOL_TAIL=85;
+        public const int EK2016_PROTOCOL_HEAD=170;
+        public const int EK2016_PROTOCOL_TAIL=85;
 
         public byte[] param;
         public int typeId;
@@ -20,9 +20,9 @@ namespace CallaRen
      
 
         /// <summary>
-        /// This is an XOR of the first length bytes, not an arithmetic sum.
+        /// XOR of the first length bytes.
         /// </summary>
-        private byte getSum(byte []data, int length)
+        private byte getXor(byte []data, int length)
         {
             byte sum=0;
             for (int i = 0; i < length; i++)
@@ -34,12 +34,12 @@ namespace CallaRen
 
         private bool bCheckSum(byte []recv, int length)
         {
-            if(getSum(recv, length-1)==recv[length-1])
+            if(getXor(recv, length-1)==recv[length-1])
                 return true;
             return false;
         }
 
-        public bool bPorcessPocket(byte []recv)
+        public bool bProcessPacket(byte []recv)
         {
             param=null;
             typeId=0;
@@ -47,13 +47,13 @@ namespace CallaRen
 
             // The frame must be longer than 10 bytes, so a frame with no parameter bytes is never
             // accepted.
-            if(recv.Length > EK2016_PROTOL_MIN_LEN && recv[0]==EK2016_PROTOL_HEAD)
+            if(recv.Length > EK2016_PROTOCOL_MIN_LEN && recv[0]==EK2016_PROTOCOL_HEAD)
 			{
 				// The length counts byte 3 through the checksum, so the whole frame is pkgLen+4
 				// bytes. For example, 4 params give a length of 10 and a 14-byte frame.
 				int pkgLen=((recv[1]&0xff)<<8)+(recv[2]&0xff);	
 				// The trailing XOR also covers header byte 3, which is not checked on its own.
-				if(pkgLen+4<=recv.Length && recv[pkgLen+4-1]==EK2016_PROTOL_TAIL && bCheckSum(recv, pkgLen+4-1))
+				if(pkgLen+4<=recv.Length && recv[pkgLen+4-1]==EK2016_PROTOCOL_TAIL && bCheckSum(recv, pkgLen+4-1))
 				{
                     typeId = ((recv[4] & 0xff) << 8) + (recv[5] & 0xff);
                     cmdId = (recv[6]&0xff);
@@ -74,21 +74,21 @@ namespace CallaRen
         /// <summary>
         /// param must not be null. A typeId above 65535 or a cmdId above 255 loses its high bits.
         /// </summary>
-        public byte[] makePocket(int typeId, int cmdId, byte []param)
+        public byte[] makePacket(int typeId, int cmdId, byte []param)
         {
-            byte []data=new byte[param.Length+EK2016_PROTOL_MIN_LEN];
-            data[0]=(byte)EK2016_PROTOL_HEAD;
+            byte []data=new byte[param.Length+EK2016_PROTOCOL_MIN_LEN];
+            data[0]=(byte)EK2016_PROTOCOL_HEAD;
             int len = param.Length + 6;
             data[1] = (byte)(len / 256); 
             data[2] = (byte)(len % 256); 
-            data[3] = getSum(data, 3); 
+            data[3] = getXor(data, 3); 
             data[4] = (byte)(typeId/256); 
             data[5] = (byte)(typeId%256); 
             data[6] = (byte)(cmdId); 
             data[7] = 0;
             Array.Copy(param, 0, data, 8, param.Length);
-            data[8+param.Length] = getSum(data, 8+param.Length);
-            data[8+param.Length+1] = (byte)EK2016_PROTOL_TAIL;
+            data[8+param.Length] = getXor(data, 8+param.Length);
+            data[8+param.Length+1] = (byte)EK2016_PROTOCOL_TAIL;
             return data;
         }       
 

@@ -8,14 +8,14 @@ namespace CallaRen
 {
     public partial class DataShowTime : UserControl
     {
-        DataShow pOWner;
-        DataShowTS pOWnerTS;
-        DataShowTT pOWnerTT;
-        int pOWnerType;
+        DataShow pOwner;
+        DataShowTS pOwnerTS;
+        DataShowTT pOwnerTT;
+        int pOwnerType;
         public DataShowTime(DataShow ds)
         {
-            pOWner = ds;
-            pOWnerType = 0;
+            pOwner = ds;
+            pOwnerType = 0;
             InitializeComponent();
             this.Paint += new PaintEventHandler(DataShowTime_Paint);
             timer.Tick += new EventHandler(timer_Tick);
@@ -27,8 +27,8 @@ namespace CallaRen
         }
         public DataShowTime(DataShowTS ds)
         {
-            pOWnerTS = ds;
-            pOWnerType = 0;
+            pOwnerTS = ds;
+            pOwnerType = 0;
             InitializeComponent();
             this.Paint += new PaintEventHandler(DataShowTime_Paint);
             timer.Tick += new EventHandler(timer_Tick);
@@ -38,8 +38,8 @@ namespace CallaRen
         }
         public DataShowTime(DataShowTT ds)
         {
-            pOWnerTT = ds;
-            pOWnerType = 1;
+            pOwnerTT = ds;
+            pOwnerType = 1;
             InitializeComponent();
             this.Paint += new PaintEventHandler(DataShowTime_Paint);
             timer.Tick += new EventHandler(timer_Tick);
@@ -54,11 +54,11 @@ namespace CallaRen
         void timer_Tick(object sender, EventArgs e)
         {
             labelDate.Text = System.DateTime.Now.ToString();
-            // When ProduceType is 1 the label shows the device type from pOWnerTS, which is set
+            // When ProduceType is 1 the label shows the device type from pOwnerTS, which is set
             // only by the DataShowTS constructor; other owners would hit a null reference here.
             if (Form1.ProduceType == 1)
             {
-                labelID.Text = Encoding.ASCII.GetString(pOWnerTS.pForm1.devType);
+                labelID.Text = Encoding.ASCII.GetString(pOwnerTS.pForm1.devType);
             }
             else
             {
@@ -101,7 +101,7 @@ namespace CallaRen
             }
             if (Form1.ProduceType == 1)
             {
-                labelID.Text = Encoding.ASCII.GetString(pOWnerTS.pForm1.devType);
+                labelID.Text = Encoding.ASCII.GetString(pOwnerTS.pForm1.devType);
             }
             else
             {
@@ -158,35 +158,35 @@ namespace CallaRen
             // Gray is only a momentary value; each branch below overwrites it with the running or
             // stopped color.
             labelID.BackColor = Color.Gray;
-            if (pOWnerType == 0)
+            if (pOwnerType == 0)
             {
-                // A null pOWner with type 0 means the control was built for a DataShowTS.
-                if (pOWner == null)
+                // A null pOwner with type 0 means the control was built for a DataShowTS.
+                if (pOwner == null)
                 {
-                    pOWnerTS.playing = !pOWnerTS.playing;
-                    labelID.BackColor = pOWnerTS.playing ? ColorRunning : ColorStop;
+                    pOwnerTS.playing = !pOwnerTS.playing;
+                    labelID.BackColor = pOwnerTS.playing ? ColorRunning : ColorStop;
                 }
-                else if (pOWner.playing)
+                else if (pOwner.playing)
                 {
-                    pOWner.playing = false;
+                    pOwner.playing = false;
                     labelID.BackColor = ColorStop;
                 }
                 else
                 {
-                    pOWner.playing = true;
+                    pOwner.playing = true;
                     labelID.BackColor = ColorRunning;
                 }   
             } 
             else
             {
-                if (pOWnerTT.playing)
+                if (pOwnerTT.playing)
                 {
-                    pOWnerTT.playing = false;
+                    pOwnerTT.playing = false;
                     labelID.BackColor = ColorStop;
                 }
                 else
                 {
-                    pOWnerTT.playing = true;
+                    pOwnerTT.playing = true;
                     labelID.BackColor = ColorRunning;
                 }  
             }

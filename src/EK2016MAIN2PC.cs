@@ -28,7 +28,7 @@ namespace CallaRen
             E_M2P_CMDID_COMM_RET_RECORD_NUMBER,
             E_M2P_CMDID_COMM_RET_RECORD_DATA,
             E_M2P_CMDID_COMM_ACK_CLEAR_RECORD,
-            E_P2M_CMDID_COMM_ACK_SET_BEEP,
+            E_M2P_CMDID_COMM_ACK_SET_BEEP,
             E_M2P_CMDID_COMM_RET_DEV_RECORD_DATA
         };
     }

@@ -163,7 +163,7 @@ namespace CallaRen
             CEK2016 cek = new CEK2016();
             byte[] data = new byte[1];
             data[0] = 1;
-            byte[] cmd = cek.makePocket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_GET_DEVINFOR, data);
+            byte[] cmd = cek.makePacket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_GET_DEVINFOR, data);
             writeData(cmd);
         }
         /// <summary>
@@ -178,7 +178,7 @@ namespace CallaRen
             CEK2016 cek = new CEK2016();
             byte[] data = new byte[1];
             data[0] = 1;
-            byte[] cmd = cek.makePocket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_CONNECT, data);
+            byte[] cmd = cek.makePacket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_CONNECT, data);
             writeData(cmd);
         }
         /// <summary>
@@ -191,7 +191,7 @@ namespace CallaRen
             CEK2016 cek = new CEK2016();
             byte[] data = new byte[1];
             data[0] = 0;
-            byte[] cmd = cek.makePocket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_DISCONNECT, data);
+            byte[] cmd = cek.makePacket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_DISCONNECT, data);
             writeData(cmd);
 
             // Control updates must run on the UI thread, because this method is also reached from
@@ -222,7 +222,7 @@ namespace CallaRen
             CEK2016 cek = new CEK2016();
             byte[] data = new byte[1];
             data[0] = channelRead;
-            byte[] cmd = cek.makePocket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_GET_PARAM, data);
+            byte[] cmd = cek.makePacket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_GET_PARAM, data);
             writeData(cmd);
         }
         /// <summary>
@@ -236,7 +236,7 @@ namespace CallaRen
             CEK2016 cek = new CEK2016();
             byte[] data = new byte[1];
             data[0] = channelRead;
-            byte[] cmd = cek.makePocket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_GET_RECORD_NUMBER, data);
+            byte[] cmd = cek.makePacket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_GET_RECORD_NUMBER, data);
             writeData(cmd);
 
         }
@@ -253,7 +253,7 @@ namespace CallaRen
             byte[] data = new byte[5];
             data[0] = channelRead;
             Array.Copy(BitConverter.GetBytes(dataRead), 0, data, 1, 4);
-            byte[] cmd = cek.makePocket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_GET_RECORD_DATA, data);
+            byte[] cmd = cek.makePacket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_GET_RECORD_DATA, data);
             writeData(cmd);
         }
         /// <summary>
@@ -269,7 +269,7 @@ namespace CallaRen
                 CEK2016 cek = new CEK2016();
                 byte[] data = new byte[1];
                 data[0] = channelRead;
-                byte[] cmd = cek.makePocket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_GET_RUNTIME_DATA, data);
+                byte[] cmd = cek.makePacket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_GET_RUNTIME_DATA, data);
                 writeData(cmd);
             }
         }
@@ -285,7 +285,7 @@ namespace CallaRen
             byte[] data = new byte[5];
             data[0] = channelRead;
             Array.Copy(BitConverter.GetBytes(dataRead), 0, data, 1, 4);
-            byte[] cmd = cek.makePocket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_GET_DEV_RECORD_DATA, data);
+            byte[] cmd = cek.makePacket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_GET_DEV_RECORD_DATA, data);
             writeData(cmd);
         }
 
@@ -676,7 +676,7 @@ namespace CallaRen
                 CEK2016 cek = new CEK2016();
                 byte[] data = new byte[1];
                 data[0] = channelRead;
-                byte[] cmd = cek.makePocket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_CLEAR_RECORD, data);
+                byte[] cmd = cek.makePacket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_CLEAR_RECORD, data);
                 writeData(cmd);
             }
             else
@@ -826,7 +826,7 @@ namespace CallaRen
                         DataBH4InSQLite(tickTime.ToString("yyyy-MM-dd HH:mm:ss"));
                         chart1.ChartAreas[0].AxisX.Maximum = DateTime.Now.AddSeconds(1).ToOADate();
 
-                        if(AlarmOff)
+                        if(AlarmOn)
                         {
                             if (AlarmPlaying)
                             {
@@ -998,7 +998,7 @@ namespace CallaRen
             // and add a row to the live alarm grid.
             if (sp.states > 1)//报警
             {
-                if(AlarmOff)
+                if(AlarmOn)
                 {
                     if (!AlarmPlaying)
                     {
@@ -1052,7 +1052,7 @@ namespace CallaRen
                 dgvRtH[sp.channel].Refresh();
                 dgvRtH[sp.channel].Update();
                 GC.Collect();
-                fisrtDT = DateTime.Now;                   
+                firstDT = DateTime.Now;                   
             }
          
             /* 获取通道数据到配额*/                

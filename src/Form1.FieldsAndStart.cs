@@ -24,7 +24,7 @@ namespace CallaRen
         public static string P_version = "";
         public static string P_channelCount = "";
         public static string P_type = "";
-        public static DateTime fisrtDT = DateTime.Now;
+        public static DateTime firstDT = DateTime.Now;
         public static string pathApp = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\') + System.IO.Path.DirectorySeparatorChar;
 
         public const int DEV_TYPE_LENGTH = 10;
@@ -88,7 +88,7 @@ namespace CallaRen
         public bool isFirstSendUpdatePackage = false;
         public bool isUpdateSuccessSign = false;
         public bool isLastSendUpdatePackage = false;
-        bool AlarmOff = true;
+        bool AlarmOn = true;
         bool AlarmPlaying = false;
         int AlarmCnt = 0;
 
@@ -371,7 +371,7 @@ namespace CallaRen
             isRunTime = true;
             isCollect = true;
             iSendTimes = 0;
-            fisrtDT = DateTime.Now;
+            firstDT = DateTime.Now;
             timerX.Interval = Convert.ToInt32(cmbRecTime.Text) * 1000;
             if (ProduceType == 1)
             {

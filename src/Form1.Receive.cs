@@ -350,7 +350,7 @@ namespace CallaRen
                         }
 
                         break;
-                    case EK2016MAIN2PC.E_M2P_CMDID_COMM.E_P2M_CMDID_COMM_ACK_SET_BEEP:
+                    case EK2016MAIN2PC.E_M2P_CMDID_COMM.E_M2P_CMDID_COMM_ACK_SET_BEEP:
                         try
                         {
                             bOnCommAckSetBeep(param);
@@ -401,14 +401,14 @@ namespace CallaRen
                                 this.isStartUpdateLowerSoft = false;    
                                 this.BeginInvoke(new EventHandler((timer1, e1) =>
                                 {
-                                    fug.ViewButton();
+                                    formUpgrade.ViewButton();
                                 }));
                             }
                             isFirstSendUpdatePackage = false;
                             isUpdateSuccessSign = true;
                             this.BeginInvoke(new EventHandler((timer1, e1) =>
                             {
-                                fug.StartTimer();
+                                formUpgrade.StartTimer();
                             }));
                         }
                     }
@@ -421,14 +421,14 @@ namespace CallaRen
                             this.isStartUpdateLowerSoft = false;
                             this.BeginInvoke(new EventHandler((timer1, e1) =>
                             {
-                                fug.ViewButton();
+                                formUpgrade.ViewButton();
                              
                             }));
                         }
                     }
                     else if (temp[0] == 0x15)
                     {
-                        fug.curPackage--;
+                        formUpgrade.curPackage--;
                     }
                     else if (temp[0] == 0x43)
                     {
@@ -436,7 +436,7 @@ namespace CallaRen
                         isUpdateSuccessSign = true;
                         this.BeginInvoke(new EventHandler((timer1, e1) =>
                         {
-                            fug.StartTimer();
+                            formUpgrade.StartTimer();
                         }));
                     }
                     return;
@@ -499,7 +499,7 @@ namespace CallaRen
                                 }
 
                                 CEK2016 cpocket = new CEK2016();
-                                if (cpocket.bPorcessPocket(recvBuf))
+                                if (cpocket.bProcessPacket(recvBuf))
                                 {
                                     EK2016MAIN2PC.E_M2P_TYPEID typeId = (EK2016MAIN2PC.E_M2P_TYPEID)cpocket.typeId;
                                     EK2016MAIN2PC.E_M2P_CMDID_COMM cmdId = (EK2016MAIN2PC.E_M2P_CMDID_COMM)cpocket.cmdId;
@@ -728,7 +728,7 @@ namespace CallaRen
                     if (sta > 1)
                     {
                         bAlarming = true;
-                        if (AlarmOff && !AlarmPlaying)
+                        if (AlarmOn && !AlarmPlaying)
                         {
                             playAlarm();
                             AlarmCnt = 0;
@@ -769,12 +769,12 @@ namespace CallaRen
 
                     if (dcs[hostId - 1].dgvs[chIndex].Rows.Count > maxline)
                     {
-                        fisrtDT = DateTime.Now;
-                        ExportAllAndClear(true);
+                        firstDT = DateTime.Now;
+                        ClearAllGrids(true);
                     }
                 }
 
-                if (AlarmOff && AlarmPlaying && bAlarming == false)
+                if (AlarmOn && AlarmPlaying && bAlarming == false)
                 {
                     stopAlarm();
                 }
@@ -782,7 +782,7 @@ namespace CallaRen
             }
         }
 
-        private void ExportAllAndClear(bool invoke = true)
+        private void ClearAllGrids(bool invoke = true)
         {
             this.Invoke(new EventHandler((b, e1) =>
             {
@@ -1043,7 +1043,7 @@ namespace CallaRen
                 CEK2016 cek = new CEK2016();
                 byte[] param = new byte[1];
                 param[0] = channelRead;
-                byte[] cmd = cek.makePocket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_CLEAR_RECORD, param);
+                byte[] cmd = cek.makePacket((int)EK2016PC2MAIN.E_P2M_TYPEID.E_P2M_TYPEID_COMM, (int)EK2016PC2MAIN.E_P2M_CMDID_COMM.E_P2M_CMDID_COMM_CLEAR_RECORD, param);
                 writeData(cmd);
             }
         }

@@ -605,12 +605,12 @@ namespace CallaRen
             }
         }
 
-        FormUpgrade fug;
+        FormUpgrade formUpgrade;
         private void button_upgrading_Click(object sender, EventArgs e)
         {
             // The upgrade dialog is modal, so the form stays blocked until it closes.
-            fug = new FormUpgrade();
-            fug.ShowDialog();
+            formUpgrade = new FormUpgrade();
+            formUpgrade.ShowDialog();
         }
 
 
@@ -802,14 +802,14 @@ namespace CallaRen
 
         private void pictureBox_voice_Click(object sender, EventArgs e)
         {
-            // AlarmOff is toggled. When it becomes true the voice icon is shown. When it becomes
+            // AlarmOn is toggled. When it becomes true the voice icon is shown. When it becomes
             // false the alarm is stopped and the muted icon is shown.
-            if (AlarmOff)
-                AlarmOff = false;
+            if (AlarmOn)
+                AlarmOn = false;
             else
-                AlarmOff = true;
+                AlarmOn = true;
 
-            if(AlarmOff == true)
+            if(AlarmOn == true)
             {
                 pictureBox_voice.BackgroundImage = Resources.voice;
             }

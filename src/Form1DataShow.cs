@@ -38,7 +38,7 @@ namespace CallaRen
                 textBox_hostid.Visible = false;
             }
 
-            dateTimePicker_time.Value = Form1.fisrtDT;
+            dateTimePicker_time.Value = Form1.firstDT;
             MultiLanguage.LoadLanguage(this, out string errinfo);
         }
 

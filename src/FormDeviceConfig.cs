@@ -121,7 +121,7 @@ namespace CallaRen
 					}
 					TLOption optionDialog = new TLOption();
 					optionDialog.Text = "[ " + focusedNode.GetDisplayText(0) + " ]";
-					optionDialog.leve = level;
+					optionDialog.level = level;
 					if (optionDialog.ShowDialog() == DialogResult.OK)
 					{
 						for (int i = 0; i < optionDialog.num; i++)

@@ -5,12 +5,12 @@ using System.Windows.Forms;
 namespace CallaRen.Tools
 {
     /// <summary>
-    /// Add/delete dialog of the host/probe tree (FormDeviceConfig). The caller sets leve
+    /// Add/delete dialog of the host/probe tree (FormDeviceConfig). The caller sets level
     /// (0 root, 1 host, 2 probe) before ShowDialog and reads the other fields after it.
     /// </summary>
     public class TLOption : Form
     {
-        public int leve = 0;
+        public int level = 0;
         public int num = 1;
         public string type = "";
         public int chnum = 0;
@@ -104,11 +104,11 @@ namespace CallaRen.Tools
         {
             // Only the root adds hosts, which need a channel count; a probe has no children and
             // the root cannot be deleted.
-            comboBoxChNum.Enabled = leve == 0;
-            buttonAdd.Enabled = leve < 2;
-            numericUpDownNum.Enabled = leve < 2;
-            textBoxDes.Enabled = leve < 2;
-            buttonDel.Enabled = leve > 0;
+            comboBoxChNum.Enabled = level == 0;
+            buttonAdd.Enabled = level < 2;
+            numericUpDownNum.Enabled = level < 2;
+            textBoxDes.Enabled = level < 2;
+            buttonDel.Enabled = level > 0;
         }
 
         private void buttonAdd_Click(object sender, EventArgs e)
@@ -116,7 +116,7 @@ namespace CallaRen.Tools
             num = (int)numericUpDownNum.Value;
             msPl = textBoxDes.Text.Length > 0 ? textBoxDes.Text : "----";
             chtype = Global.Detector[Form1.language];
-            if (leve == 0)
+            if (level == 0)
             {
                 type = Global.Hosts[Form1.language];
                 chnum = int.Parse(comboBoxChNum.SelectedItem.ToString());

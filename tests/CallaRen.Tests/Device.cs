@@ -8,7 +8,7 @@ namespace CallaRen.Tests
 {
     /// <summary>
     /// The test's side of the serial line in host mode: reads the program's EK2016 requests and
-    /// answers each with a reply frame made by the program's own CEK2016.makePocket.
+    /// answers each with a reply frame made by the program's own CEK2016.makePacket.
     /// </summary>
     class Device : IDisposable
     {
@@ -24,7 +24,7 @@ namespace CallaRen.Tests
 
         public static byte[] Frame(int cmd, params byte[] p)
         {
-            return new CEK2016().makePocket(0x0110, cmd, p);
+            return new CEK2016().makePacket(0x0110, cmd, p);
         }
 
         public static byte[] Param(int ch, int type, float alarm1, float alarm2, float range)
@@ -106,7 +106,7 @@ namespace CallaRen.Tests
                 while (pending.Count >= 10 && pending[0] == 0xAA && pending.Count >= pending[2] + pending[1] * 256 + 4)
                 {
                     int len = pending[2] + pending[1] * 256 + 4;
-                    Assert(c.bPorcessPocket(pending.Take(len).ToArray()) && c.typeId == 0x1110);
+                    Assert(c.bProcessPacket(pending.Take(len).ToArray()) && c.typeId == 0x1110);
                     pending.RemoveRange(0, len);
                     Requests.Add(new[] { c.cmdId, c.param[0] });
                     byte[] r = Reply(c.cmdId, c.param);

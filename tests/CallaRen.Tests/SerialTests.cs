@@ -110,7 +110,7 @@ namespace CallaRen.Tests
                 IntPtr h = up.Handle;
                 try
                 {
-                    T.Set(f, "fug", up);
+                    T.Set(f, "formUpgrade", up);
                     ComboBox com = (ComboBox)T.Get(f, "comboSelectCom");
                     com.Items.Add(pty.AppEnd);
                     com.SelectedItem = pty.AppEnd;

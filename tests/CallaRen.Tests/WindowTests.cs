@@ -203,10 +203,10 @@ namespace CallaRen.Tests
             Form1 f = T.NewForm();
             T.Call(f, "playAlarm");
             T.Click(f, "pictureBox_voice_Click");
-            Assert.False((bool)T.Get(f, "AlarmOff"));
+            Assert.False((bool)T.Get(f, "AlarmOn"));
             Assert.False((bool)T.Get(f, "AlarmPlaying"));
             T.Click(f, "pictureBox_voice_Click");
-            Assert.True((bool)T.Get(f, "AlarmOff"));
+            Assert.True((bool)T.Get(f, "AlarmOn"));
             f.Dispose();
         }
 
