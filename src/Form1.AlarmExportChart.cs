@@ -591,7 +591,7 @@ namespace CallaRen
                     return false;
                 }
                 TYPE_SENSOR = new string[TYPE_SENSOR_MAX][];
-                int i = 0; ;
+                int i = 0;
                 // Rows past TYPE_SENSOR_MAX are not read; every row needs at least three columns.
                 for (i = 0; i < sensorTable.Rows.Count && i < TYPE_SENSOR_MAX; i++)
                 {

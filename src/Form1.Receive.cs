@@ -491,19 +491,12 @@ namespace CallaRen
                                 buffer.CopyTo(i, recvBuf, 0, frameLen);
                                 buffer.RemoveRange(0, i + frameLen);
 
-
-                                StringBuilder stringBuilder = new StringBuilder();
-                                for (int m = 0; m < recvBuf.Length; m++)
+                                CEK2016 cek = new CEK2016();
+                                if (cek.bProcessPacket(recvBuf))
                                 {
-                                    stringBuilder.Append(string.Format("{0:X2}", recvBuf[m]));
-                                }
-
-                                CEK2016 cpocket = new CEK2016();
-                                if (cpocket.bProcessPacket(recvBuf))
-                                {
-                                    EK2016MAIN2PC.E_M2P_TYPEID typeId = (EK2016MAIN2PC.E_M2P_TYPEID)cpocket.typeId;
-                                    EK2016MAIN2PC.E_M2P_CMDID_COMM cmdId = (EK2016MAIN2PC.E_M2P_CMDID_COMM)cpocket.cmdId;
-                                    ProcessData(typeId, cmdId, cpocket.param);
+                                    EK2016MAIN2PC.E_M2P_TYPEID typeId = (EK2016MAIN2PC.E_M2P_TYPEID)cek.typeId;
+                                    EK2016MAIN2PC.E_M2P_CMDID_COMM cmdId = (EK2016MAIN2PC.E_M2P_CMDID_COMM)cek.cmdId;
+                                    ProcessData(typeId, cmdId, cek.param);
                                 }
                             }
                         }
@@ -575,11 +568,11 @@ namespace CallaRen
                     var strUni = "";
                     var strSta = "";
 
-                    int val = recvBuf[i * DEV_TYPE_LENGTH + 3] * 256 + recvBuf[i * DEV_TYPE_LENGTH + 4];
-                    int dot = recvBuf[i * DEV_TYPE_LENGTH + 5] * 256 + recvBuf[i * DEV_TYPE_LENGTH + 6];
-                    int uni = recvBuf[i * DEV_TYPE_LENGTH + 7] * 256 + recvBuf[i * DEV_TYPE_LENGTH + 8];
-                    int nliv = recvBuf[i * DEV_TYPE_LENGTH + 9] * 256 + recvBuf[i * DEV_TYPE_LENGTH + 10];
-                    int sta = recvBuf[i * DEV_TYPE_LENGTH + 11] * 256 + recvBuf[i * DEV_TYPE_LENGTH + 12];
+                    int val = recvBuf[i * 10 + 3] * 256 + recvBuf[i * 10 + 4];
+                    int dot = recvBuf[i * 10 + 5] * 256 + recvBuf[i * 10 + 6];
+                    int uni = recvBuf[i * 10 + 7] * 256 + recvBuf[i * 10 + 8];
+                    int nliv = recvBuf[i * 10 + 9] * 256 + recvBuf[i * 10 + 10];
+                    int sta = recvBuf[i * 10 + 11] * 256 + recvBuf[i * 10 + 12];
 
                     strId = cid.ToString();
                     strVal = "----";

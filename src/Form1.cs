@@ -879,12 +879,12 @@ namespace CallaRen
             DevComponents.DotNetBar.TabControlPanel panel = new DevComponents.DotNetBar.TabControlPanel();
             DevComponents.DotNetBar.TabItem tabItem = new DevComponents.DotNetBar.TabItem();
 
-            (panel.Style).BackColor1.Color = Color.FromArgb(142, 179, 231);
-            (panel.Style).BackColor2.Color = Color.FromArgb(223, 237, 254);
-            (panel.Style).Border = DevComponents.DotNetBar.eBorderType.SingleLine;
-            (panel.Style).BorderColor.Color = Color.FromArgb(59, 97, 156);
-            (panel.Style).BorderSide = DevComponents.DotNetBar.eBorderSide.Left | DevComponents.DotNetBar.eBorderSide.Right | DevComponents.DotNetBar.eBorderSide.Bottom;
-            (panel.Style).GradientAngle = 90;
+            panel.Style.BackColor1.Color = Color.FromArgb(142, 179, 231);
+            panel.Style.BackColor2.Color = Color.FromArgb(223, 237, 254);
+            panel.Style.Border = DevComponents.DotNetBar.eBorderType.SingleLine;
+            panel.Style.BorderColor.Color = Color.FromArgb(59, 97, 156);
+            panel.Style.BorderSide = DevComponents.DotNetBar.eBorderSide.Left | DevComponents.DotNetBar.eBorderSide.Right | DevComponents.DotNetBar.eBorderSide.Bottom;
+            panel.Style.GradientAngle = 90;
             panel.Controls.Add(grid);
             panel.Dock = DockStyle.Fill;
             panel.Location = new Point(0, 28);
