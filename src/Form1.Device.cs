@@ -376,7 +376,7 @@ namespace CallaRen
                             {
                                 cdi["colChannel"] = cP.getChannel();
                                 cdi["colChannel"] = cP.getChannel();
-                                cdi["colCount"] = (h_num_tmp[i]).ToString();
+                                cdi["colCount"] = (recordCounts[i]).ToString();
                                 cdi["colEnable"] = cP.isEnable().ToString();
                                 cdi["colSensorType"] = TYPE_SENSOR[cP.getType()][language];
 
@@ -694,7 +694,7 @@ namespace CallaRen
         private bool bOnCommRetRecordNumber(Byte[] param)
         {
             // The record count is a 4-byte Int32 at offset 0. countNum is filled by ChnCnt, while
-            // h_num_tmp and channelParam are filled by channelRead.
+            // recordCounts and channelParam are filled by channelRead.
             if (param.Length >= 4)
             {
                 if (channelRead < channelCount)
@@ -704,7 +704,7 @@ namespace CallaRen
                     ChnCnt++;
                     if (channelRead < channelCount)
                     {
-                        h_num_tmp[channelRead] = number;
+                        recordCounts[channelRead] = number;
                     }
 
                     if (channelParam != null)
@@ -939,10 +939,10 @@ namespace CallaRen
             byte cmdLen = 8;// 发送数据的长度
             int saddr = stCH * 5;
             byte[] frame = new byte[cmdLen];
-            tb0 = (byte)(hostID + 1);
-            tb1 = cmd;
-            frame[0] = tb0;
-            frame[1] = tb1;
+            sentAddress = (byte)(hostID + 1);
+            sentFunction = cmd;
+            frame[0] = sentAddress;
+            frame[1] = sentFunction;
             frame[2] = (byte)(saddr >> 8);
             frame[3] = (byte)(saddr & 0xff);
             frame[4] = (byte)(readLen >> 8);

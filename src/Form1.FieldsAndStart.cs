@@ -100,11 +100,11 @@ namespace CallaRen
         int countChn = 0;
         int iSendTimes = 0;
         int[] countNum = new int[0];
-        int[] h_num_tmp = new int[256];
+        int[] recordCounts = new int[256];
         byte m_bBeep = 0;
         int hcnt = 0;
         int pcnt = 0;
-        byte tb0, tb1;
+        byte sentAddress, sentFunction;
         int readLen, readByte, revStartCh, revChNum;
         int CollectCnt = 100;
         string[][] praX;
@@ -129,7 +129,7 @@ namespace CallaRen
         Queue<DateTime> datetimeQueueGd = new Queue<DateTime>();
         List<Queue<double>> lstDataQueue = new List<Queue<double>>();
 
-        int msCross = 0;
+        int msRoundTrip = 0;
         int iNetState = 0;
         int iDeviceState = 0;
         int iUserState = 0;

@@ -512,7 +512,7 @@ namespace CallaRen
 
                 while (buffer.Count > DEV_TYPE_LENGTH)
                 {
-                    if (buffer[0] == tb0 && buffer[1] == tb1)
+                    if (buffer[0] == sentAddress && buffer[1] == sentFunction)
                     {
                         if (buffer.Count <= readByte - 1)
                         {

@@ -111,8 +111,8 @@ namespace CallaRen
                     
                     // The elapsed time covers the whole request and response. A round trip of 500
                     // ms or less counts as a good connection.
-                    msCross = (int)(DateTime.Now - startTime).TotalMilliseconds;
-                    if (msCross <= 500)
+                    msRoundTrip = (int)(DateTime.Now - startTime).TotalMilliseconds;
+                    if (msRoundTrip <= 500)
                     {
                         NetState = true;
                     }
